@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class LightControl : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+	void Update ()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadData : MonoBehaviour
+{
+    public GameObject saveLoad;
+
+    void Start()
+    {
+        saveLoad.GetComponent<SaveGame>().LoadData();
+    }
+}
