@@ -89,7 +89,7 @@ public class AudioManager : MonoBehaviour {
     /// PlaySound(2, 3, 5, true) loops Monster[3] on audioSources[2] and cuts off what that source
     /// was playing.
     /// </summary>
-    public void PlaySound(int source, int clip, int library, bool loop)
+    public void PlaySound(int source, int clip, int library = 0, bool loop = false)
     {
         switch (library)
         {
@@ -205,7 +205,7 @@ public class AudioManager : MonoBehaviour {
     /// <summary>
     /// Stops whatever audioSources[source] is playing; the source keeps its clip and loop flag.
     /// </summary>
-    public void StopSound(int source, int clip, int library)
+    public void StopSound(int source, int clip, int library = 0)
     {
         audioSources[source].Stop();
     }

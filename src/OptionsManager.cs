@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.PostProcessing;
-using Rewired;
 using System.IO;
 using DG.Tweening;
 

@@ -53,7 +53,7 @@ public class Tweener : MonoBehaviour
         incObj.DORotate(new Vector3(dest.position.x, dest.position.y, dest.position.z),time);
     }
     
-    public void RotationRel(Transform incObj, Vector3 dest, float time, bool relative, int easeKey)
+    public void RotationRel(Transform incObj, Vector3 dest, float time, bool relative, int easeKey = 0)
     {
         switch (easeKey)
         {

@@ -1,0 +1,57 @@
+// Stand-in for the Steamworks package: the id types and the result codes.
+namespace Steamworks
+{
+    public enum EResult
+    {
+        k_EResultNone = 0,
+        k_EResultOK = 1,
+        k_EResultFail,
+        k_EResultInvalidParam
+    }
+
+    public struct AppId_t
+    {
+        public uint m_AppId;
+
+        public AppId_t(uint value)
+        {
+            m_AppId = value;
+        }
+
+        public static explicit operator uint(AppId_t id)
+        {
+            return id.m_AppId;
+        }
+
+        public override string ToString()
+        {
+            return m_AppId.ToString();
+        }
+    }
+
+    // Here the game id is the app id itself.
+    public struct CGameID
+    {
+        public ulong m_GameID;
+
+        public CGameID(AppId_t appId)
+        {
+            m_GameID = appId.m_AppId;
+        }
+
+        public CGameID(ulong gameId)
+        {
+            m_GameID = gameId;
+        }
+
+        public static explicit operator ulong(CGameID id)
+        {
+            return id.m_GameID;
+        }
+
+        public override string ToString()
+        {
+            return m_GameID.ToString();
+        }
+    }
+}

@@ -1,0 +1,202 @@
+// Stand-in for Unity's audio, animation, lights, renderers, materials and textures: each keeps the
+// state the scripts set (clip playing, animator state and parameters, colours, textures, enabled)
+// and prints what a player would hear or see. Nothing is drawn and nothing sounds.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length = 1f;
+        public AudioClip() { }
+        public AudioClip(string name) { this.name = name; }
+    }
+
+    public static class AudioListener
+    {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake;
+        public bool ignoreListenerPause;
+        public float spatialBlend;
+        bool playing, paused;
+        float startedAt;
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (!playing || paused) return false;
+                if (loop || clip == null) return true;
+                return Time.unscaledTime - startedAt < clip.length;
+            }
+        }
+        public float time { get { return playing ? Time.unscaledTime - startedAt : 0f; } set { startedAt = Time.unscaledTime - value; } }
+
+        public void Play()
+        {
+            playing = true;
+            paused = false;
+            startedAt = Time.unscaledTime;
+            Engine.Print("[sound] " + name + ": " + (clip != null ? clip.name : "(no clip)") + (loop ? " (loop)" : ""));
+        }
+        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+        public void PlayOneShot(AudioClip c, float volumeScale)
+        {
+            Engine.Print("[sound] " + name + ": " + (c != null ? c.name : "(no clip)") + " (one shot)");
+        }
+        public void Stop()
+        {
+            if (playing) Engine.Print("[sound stop] " + name + ": " + (clip != null ? clip.name : "(no clip)"));
+            playing = false;
+            paused = false;
+        }
+        public void Pause() { paused = true; }
+        public void UnPause() { paused = false; }
+    }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public class Animator : Behaviour
+    {
+        public float speed = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public string state = "";
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        readonly HashSet<string> triggers = new HashSet<string>();
+
+        void Show(string what) { Engine.Print("[anim] " + name + ": " + what); }
+
+        public void Play(string stateName) { Play(stateName, -1); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            state = stateName;
+            Show(stateName);
+        }
+        public void SetTrigger(string n) { triggers.Add(n); Show("trigger " + n); }
+        public void ResetTrigger(string n) { triggers.Remove(n); }
+        public bool IsTriggerSet(string n) { return triggers.Contains(n); }
+        public void SetBool(string n, bool v) { parameters[n] = v; Show(n + " = " + v); }
+        public void SetInteger(string n, int v) { parameters[n] = v; Show(n + " = " + v); }
+        public void SetFloat(string n, float v) { parameters[n] = v; }
+        public bool GetBool(string n) { return parameters.TryGetValue(n, out object v) && (bool)v; }
+        public int GetInteger(string n) { return parameters.TryGetValue(n, out object v) ? (int)v : 0; }
+        public float GetFloat(string n) { return parameters.TryGetValue(n, out object v) ? (float)v : 0f; }
+        public void StopPlayback() { Show("stop playback"); }
+        public string Describe()
+        {
+            return state + (parameters.Count > 0 ? " " + string.Join(" ", parameters.Select(p => p.Key + "=" + p.Value)) : "")
+                + (triggers.Count > 0 ? " triggers: " + string.Join(",", triggers) : "");
+        }
+    }
+
+    public enum LightType { Spot, Directional, Point, Area }
+
+    public class Light : Behaviour
+    {
+        public Color color = Color.white;
+        public float intensity = 1f;
+        public float range = 10f;
+        public LightType type = LightType.Point;
+    }
+
+    public class Texture : Object
+    {
+        public Texture() { }
+        public Texture(string name) { this.name = name; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public int width, height;
+        readonly Color[] pixels;
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+            pixels = new Color[width * height];
+        }
+        public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
+        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
+        public void Apply() { }
+    }
+
+    public class Sprite : Object
+    {
+        public Sprite() { }
+        public Sprite(string name) { this.name = name; }
+    }
+
+    public class Shader : Object { }
+
+    /// <summary>Immediate-mode drawing: nothing is drawn.</summary>
+    public static class GUI
+    {
+        public static void DrawTexture(Rect position, Texture image) { }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        public Material() { }
+        public Material(string name) { this.name = name; }
+        public Material(Material source) { name = source.name; foreach (var p in source.props) props[p.Key] = p.Value; }
+
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public void SetColor(string n, Color c) { props[n] = c; }
+        public Color GetColor(string n) { return props.TryGetValue(n, out object v) ? (Color)v : Color.white; }
+        public void SetTexture(string n, Texture t) { props[n] = t; }
+        public Texture GetTexture(string n) { return props.TryGetValue(n, out object v) ? (Texture)v : null; }
+        public void SetFloat(string n, float f) { props[n] = f; }
+        public float GetFloat(string n) { return props.TryGetValue(n, out object v) ? (float)v : 0f; }
+        public void EnableKeyword(string k) { props["keyword " + k] = true; }
+        public void DisableKeyword(string k) { props["keyword " + k] = false; }
+        public string Describe()
+        {
+            return name + " {" + string.Join(", ", props.Select(p => p.Key + ": " + (p.Value is Object o ? o.name : p.Value))) + "}";
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material[] sharedMaterials = { new Material("material") };
+        public Material material { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+
+    public class ParticleSystem : Component
+    {
+        bool playing;
+        public bool isPlaying { get { return playing; } }
+        public void Play() { playing = true; Engine.Print("[particles] " + name + ": play"); }
+        public void Stop() { playing = false; }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum AudioReverbPreset { Off, Generic, PaddedCell, Room, Bathroom, Livingroom, Stoneroom, Auditorium, Concerthall, Cave, Arena, Hangar, CarpetedHallway, Hallway, StoneCorridor, Alley, Forest, City, Mountains, Quarry, Plain, ParkingLot, SewerPipe, Underwater, Drugged, Dizzy, Psychotic, User }
+
+    public class AudioReverbZone : Behaviour
+    {
+        public AudioReverbPreset reverbPreset = AudioReverbPreset.Generic;
+    }
+}

@@ -1,0 +1,284 @@
+// Stand-in for Unity's object model: Object (destroyed objects compare equal to null),
+// GameObject, Component, Behaviour, MonoBehaviour (coroutines, Invoke, messages by name).
+// The engine loop that drives them is in Engine.cs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        internal bool destroyed;
+        string objName;
+
+        public virtual string name { get { return objName; } set { objName = value; } }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = a is null || a.destroyed, bn = b is null || b.destroyed;
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
+        public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && destroyed; }
+        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+
+        public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.MarkDontDestroy();
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, parent, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Engine.Instantiate(original, null, position, rotation);
+        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Engine.Instantiate(original, parent, position, rotation);
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelfFlag = true;
+        internal Scene sceneRef;
+        internal bool awakened;
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name, params Type[] types)
+        {
+            this.name = name;
+            sceneRef = Engine.PlaceNewObject(this);
+            AddComponentInternal(typeof(Transform));
+            foreach (Type t in types) AddComponent(t);
+        }
+
+        public Transform transform { get { return (Transform)components[0]; } }
+        public GameObject gameObject { get { return this; } }
+        public Scene scene { get { return sceneRef; } }
+        public bool activeSelf { get { return activeSelfFlag; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    if (!t.gameObject.activeSelfFlag) return false;
+                }
+                return !destroyed;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfFlag == value) return;
+            bool was = activeInHierarchy;
+            activeSelfFlag = value;
+            bool now = activeInHierarchy;
+            if (was != now) Engine.ActiveChanged(this, now);
+        }
+
+        public bool CompareTag(string t) { return tag == t; }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type t)
+        {
+            Component c = AddComponentInternal(t);
+            Engine.ComponentAdded(c);
+            return c;
+        }
+        internal Component AddComponentInternal(Type t)
+        {
+            Component c = (Component)Activator.CreateInstance(t, true);
+            c.owner = this;
+            components.Add(c);
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(Type t) { return components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed); }
+        public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
+        public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
+
+        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
+        public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
+
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                string[] parts = name.Trim('/').Split('/');
+                foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
+                {
+                    Transform t = root.transform.Find(string.Join("/", parts.Skip(1)));
+                    if (parts.Length == 1) t = root.transform;
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                return null;
+            }
+            return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            return Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+        }
+
+        internal void MarkDontDestroy()
+        {
+            foreach (Transform t in transform.SelfAndDescendants()) t.gameObject.sceneRef = Scene.DontDestroy;
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject owner;
+        internal bool awoken;
+        public GameObject gameObject { get { return owner; } }
+        public Transform transform { get { return owner.transform; } }
+        public override string name { get { return owner.name; } set { owner.name = value; } }
+        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public bool CompareTag(string t) { return owner.tag == t; }
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+        public Component GetComponent(Type t) { return owner.GetComponent(t); }
+        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledFlag = true;
+        public bool enabled
+        {
+            get { return enabledFlag; }
+            set
+            {
+                if (enabledFlag == value) return;
+                enabledFlag = value;
+                Engine.EnabledChanged(this, value);
+            }
+        }
+        public bool isActiveAndEnabled { get { return enabledFlag && !destroyed && owner.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool started;
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+            if (m == null) throw new ArgumentException("Coroutine '" + methodName + "' couldn't be started");
+            var routine = (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null);
+            return Engine.StartCoroutine(this, routine, methodName);
+        }
+        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
+        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.root == routine); }
+        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
+
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
+        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator root;
+        internal string methodName;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal object waiting;
+        internal float resumeAt;
+        internal int yieldFrame;
+        internal bool done;
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSecondsRealtime(float time) { seconds = time; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public sealed class WaitUntil : YieldInstruction
+    {
+        internal Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+    }
+
+    public sealed class WaitWhile : YieldInstruction
+    {
+        internal Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; }
+        public float progress { get { return isDone ? 1f : 0.9f; } }
+        public bool allowSceneActivation { get; set; } = true;
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
+}

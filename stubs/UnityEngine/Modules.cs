@@ -1,0 +1,128 @@
+// Stand-in for UnityEngine.SceneManagement, UnityEngine.AI, UnityEngine.Video and
+// UnityEngine.Rendering: scenes load by name or build index at the end of the frame; a NavMeshAgent
+// walks straight to its destination at its speed unless stopped; NavMesh.Raycast is blocked by any
+// solid collider between the two points; videos keep their play state.
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        internal int handle;
+        public string name { get; }
+        public int buildIndex { get; }
+        internal Scene(int handle, string name, int buildIndex) { this.handle = handle; this.name = name; this.buildIndex = buildIndex; }
+        internal static readonly Scene DontDestroy = new Scene(-1, "DontDestroyOnLoad", -1);
+        public bool IsValid() { return handle != 0; }
+        public bool isLoaded { get { return handle != 0; } }
+        public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
+        public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
+        public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
+        public override int GetHashCode() { return handle; }
+    }
+
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, -1); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName, -1); }
+        public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(null, sceneBuildIndex); }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Engine.RequestLoad(null, sceneBuildIndex); }
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoad(sceneName, -1); }
+        public static Scene GetActiveScene() { return Engine.activeScene; }
+    }
+}
+
+namespace UnityEngine.AI
+{
+    public struct NavMeshHit
+    {
+        public Vector3 position;
+        public bool hit;
+        public float distance;
+    }
+
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+
+        /// <summary>True when a solid collider (not containing either end) lies between the points.</summary>
+        public static bool Raycast(Vector3 source, Vector3 target, out NavMeshHit hit, int areaMask)
+        {
+            hit = new NavMeshHit { position = target, distance = Vector3.Distance(source, target) };
+            Vector3 d = target - source;
+            float len = d.magnitude;
+            if (len < 1e-5f) return false;
+            foreach (Collider c in Engine.colliders.ToList())
+            {
+                if (!c.Live || c.isTrigger) continue;
+                Bounds b = c.bounds;
+                if (b.Contains(source) || b.Contains(target)) continue;
+                if (Physics.RayBox(source, d / len, b, out float dist) && dist <= len)
+                {
+                    hit = new NavMeshHit { position = source + d / len * dist, hit = true, distance = dist };
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f;
+        public float stoppingDistance;
+        public bool isStopped;
+        public Vector3 velocity;
+        public Vector3 destination { get; set; }
+        public float remainingDistance { get { return Vector3.Distance(transform.position, destination); } }
+        public bool hasPath { get { return remainingDistance > stoppingDistance; } }
+        public bool SetDestination(Vector3 target) { destination = target; return true; }
+        public void Warp(Vector3 position) { transform.position = position; }
+
+        internal static void MoveAll()
+        {
+            foreach (NavMeshAgent a in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<NavMeshAgent>()).ToList())
+            {
+                if (!a.enabled || a.isStopped) continue;
+                Vector3 p = a.transform.position;
+                Vector3 next = Vector3.MoveTowards(p, a.destination, a.speed * Time.deltaTime);
+                if ((next - p).sqrMagnitude > 1e-10f)
+                {
+                    Vector3 flat = new Vector3(next.x - p.x, 0, next.z - p.z);
+                    if (flat.sqrMagnitude > 1e-10f) a.transform.rotation = Quaternion.LookRotation(flat);
+                }
+                a.transform.position = next;
+            }
+        }
+    }
+}
+
+namespace UnityEngine.Video
+{
+    public class VideoClip : Object { }
+
+    public class VideoPlayer : Behaviour
+    {
+        public VideoClip clip;
+        public bool isPlaying { get; private set; }
+        public bool isPaused { get; private set; }
+        public void Play() { isPlaying = true; isPaused = false; }
+        public void Pause() { isPlaying = false; isPaused = true; }
+        public void Stop() { isPlaying = false; isPaused = false; }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum GraphicsTier { Tier1, Tier2, Tier3 }
+}
+
+namespace UnityEngine
+{
+    public static class Graphics
+    {
+        public static UnityEngine.Rendering.GraphicsTier activeTier { get; set; } = UnityEngine.Rendering.GraphicsTier.Tier3;
+    }
+}
