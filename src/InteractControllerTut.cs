@@ -142,6 +142,7 @@ public class InteractControllerTut : MonoBehaviour
 
     public void levelJump()
     {
+        Time.timeScale = 1;
         StaticDataManager.Ins.tutorialComplete = true;
         TutorialManager.Ins.LevelJump();
     }
