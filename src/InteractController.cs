@@ -188,6 +188,10 @@ public class InteractController : MonoBehaviour
         {
             FinalDoors.Ins.TurnWheel(objectTrans);
         }
+        if (objectTag == "EndButton")
+        {
+            EndGamePuzzle.Ins.MoveWheel(objectTrans);
+        }
         
         if (objectTag == "Ebutton")
         {
