@@ -75,7 +75,7 @@ namespace DG.Tweening
 
         internal static Tweener Add(Object target, float duration, Action<Tweener> setup)
         {
-            // hooked again after Engine.Reset drops the frame hook (a fresh run); never twice
+            // hooked again each time: Engine.Reset (a new run) drops the frame's listeners
             Engine.Frame -= Update;
             Engine.Frame += Update;
             var t = new Tweener { target = target, duration = duration };
