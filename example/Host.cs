@@ -11,7 +11,7 @@ public static class Host
 {
     public const string Help =
         "wait S | press KEY | hold KEY | release KEY | type TEXT | button NAME | toggle NAME [on|off] | slide NAME VALUE | "
-        + "choose NAME INDEX | click NAME | walk NAME | anim NAME METHOD | focus on|off | show NAME | quit";
+        + "choose NAME INDEX | click NAME | walk NAME | anim NAME METHOD [ARG] | focus on|off | show NAME | quit";
 
     /// <summary>Starts a fresh run: no objects, the scenes registered, the logo scene loaded.</summary>
     public static void Start()
@@ -170,7 +170,8 @@ public static class Host
         string[] a = arg.Split(' ');
         GameObject go = Find(a[0]);
         if (go == null) { Engine.Print("[host] no object " + a[0]); return; }
-        go.SendMessage(a[1]);
+        if (a.Length > 2) go.SendMessage(a[1], int.TryParse(a[2], out int n) ? n : (object)a[2]);
+        else go.SendMessage(a[1]);
     }
 
     static void Show(string name)

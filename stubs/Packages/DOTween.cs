@@ -72,15 +72,12 @@ namespace DG.Tweening
     public static class DOTween
     {
         static readonly List<Tween> tweens = new List<Tween>();
-        static bool hooked;
 
         internal static Tweener Add(Object target, float duration, Action<Tweener> setup)
         {
-            if (!hooked)
-            {
-                hooked = true;
-                Engine.Frame += Update;
-            }
+            // Engine.Reset (a new run) drops the Frame handlers: hook again, once.
+            Engine.Frame -= Update;
+            Engine.Frame += Update;
             var t = new Tweener { target = target, duration = duration };
             setup(t);
             tweens.Add(t);

@@ -1,0 +1,52 @@
+// The main level's rooms 1 (Shurin), 3 (Wilrem), 4 (Ark) and the pressure valves. Their frames
+// (RoomFrame: spot, trigger, E button, exit door buttons, exit) are built here; each room's builder
+// fills in its pieces. Until then they hold the bare components their callers reach.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void MainRoomStubs(MasterController master)
+    {
+        Transform s1 = RoomFrame(1, out GameObject t1, out GameObject e1);
+        Room1(s1, t1, e1);
+        Transform s3 = RoomFrame(3, out GameObject t3, out GameObject e3);
+        Room3(s3, t3, e3);
+        Transform s4 = RoomFrame(4, out GameObject t4, out GameObject e4);
+        Room4(s4, t4, e4);
+        Valves();
+    }
+
+    // Room 1: sliding blocks (PuzzleOneManager, PuzzleOneBlockInfo, PuzzleOneChecker).
+    static void Room1(Transform spot, GameObject trigger, GameObject ebutton)
+    {
+        Build.Add<PuzzleOneManager>("PuzzleOneManager");
+    }
+
+    // Room 3: core pieces (Puzzle3Master, PuzzlePartsDriver, PuzzleRoom3Controller).
+    static void Room3(Transform spot, GameObject trigger, GameObject ebutton)
+    {
+        GameObject r = Build.Obj("Puzzle3");
+        r.AddComponent<Puzzle3Master>();
+        r.AddComponent<PuzzlePartsDriver>();
+        PuzzleRoom3Controller c = r.AddComponent<PuzzleRoom3Controller>();
+        c.p3Trigger = trigger;
+        c.Ebutton = ebutton;
+        c.coreRotate = Build.Obj("CoreRotate", r.transform).transform;
+    }
+
+    // Room 4: wheels (Puzzle4Controller, Puzzle4RoomMaster).
+    static void Room4(Transform spot, GameObject trigger, GameObject ebutton)
+    {
+        GameObject r = Build.Obj("Puzzle4");
+        r.AddComponent<Puzzle4Controller>();
+        Puzzle4RoomMaster m = r.AddComponent<Puzzle4RoomMaster>();
+        m.Ebutton = ebutton;
+        m.RoomTrigger = trigger;
+    }
+
+    // The pressure valves (PressurePuzzle): handle boxes HandleBox1-4, switches SwitchLeft/Mid/Right.
+    static void Valves()
+    {
+        Build.Add<PressurePuzzle>("PressurePuzzle");
+    }
+}
