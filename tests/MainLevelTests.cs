@@ -27,10 +27,8 @@ public class MainLevelTests : Play
 
     string DoorPuzzle() { return At("DoorPuzzleSpot", "DoorButton0", "DoorButton1", "DoorButton2", "DoorButton3", "DoorButton4", "DoorButton5"); }
 
-    string SaveAndLoad() { return At("HealthSpot", "HealthCheck") + Do("press Escape", "button Menu", "wait 1", "button Load", "wait 1.5"); }
-
-    /// <summary>Changes keys of the save (for state the missing rooms would set), then loads it.</summary>
-    string LoadEdited(params (string key, object value)[] keys)
+    /// <summary>Saves at the uplink terminal, changes keys of the save (state the missing rooms would set), loads it.</summary>
+    string SaveAndLoad(params (string key, object value)[] keys)
     {
         At("HealthSpot", "HealthCheck");
         var settings = new QuickSaveSettings { SecurityMode = SecurityMode.Aes, Password = "SAVE_PASSWORD_PLACEHOLDER" };
@@ -102,7 +100,7 @@ public class MainLevelTests : Play
         Assert.Contains("[anim] Room2Door2: Open", At("DoorPuzzleSpot", "PuzzleDoor1"));
         Assert.DoesNotContain("Room1Door1", At("DoorPuzzleSpot", "PuzzleDoor0"));
         Assert.DoesNotContain("Room2Door", At("Room2Spot", "P2DoorButton1"));
-        LoadEdited(("PuzzleRoom2Complete", true), ("activePuzzle", 0));
+        SaveAndLoad(("PuzzleRoom2Complete", true), ("activePuzzle", 0));
         Assert.Contains("[anim] Room2Door2: Open", At("Room2Spot", "P2DoorButton2"));
         Assert.DoesNotContain("Room2Door1", At("Room2Spot", "P2DoorButton1"));
         Assert.Contains("[anim] Room1Door1: Open", At("DoorPuzzleSpot", "PuzzleDoor0"));
@@ -142,7 +140,7 @@ public class MainLevelTests : Play
         NewGame();
         Assert.Contains("RGBA(2.434, 0.051", Show("MasterLED"));
         Assert.Equal(0, Layer("EndCardBox"));
-        LoadEdited(AllRoomsDone);
+        SaveAndLoad(AllRoomsDone);
         Assert.Contains("RGBA(0.000, 2.434", Show("MasterLED"));
         Assert.Contains("[sound] Audio4: generic[21]", At("EndCardSpot", "EndCardBox"));
         Assert.Equal(8, Layer("PU_keyCard_End"));
@@ -188,12 +186,13 @@ public class MainLevelTests : Play
         NewGame();
         string heard = Do("walk KeypadSpot", "wait 19");
         string[] code = Regex.Matches(heard, @"Audio5: numberStation\[([1-9])\]").Select(m => m.Groups[1].Value).Take(4).ToArray();
+        string near = "";
         for (int b = 0; b < 4; b++)
         {
             int clicks = (int.Parse(code[b]) + 7) % 9 + 1 - (b == 3 ? 1 : 0);
-            At("KeypadSpot", Enumerable.Repeat("FLbutton" + (b + 1), b == 3 ? clicks : clicks % 9).ToArray());
+            near += At("KeypadSpot", Enumerable.Repeat("FLbutton" + (b + 1), b == 3 ? clicks : clicks % 9).ToArray());
         }
-        Assert.DoesNotContain("FlashlightDoor", Do("wait 1"));
+        Assert.DoesNotContain("FlashlightDoor", near);
         string open = At("KeypadSpot", "FLbutton4");
         Assert.Contains("[anim] FlashlightDoor: Open", open);
         Assert.Contains("[sound] Audio4: generic[16]", open);
@@ -206,7 +205,7 @@ public class MainLevelTests : Play
     public void KeyCardPartsGatheredOpenTheCardDoorTheHolderRefusesAnIncompleteCard()
     {
         NewGame();
-        LoadEdited(AllRoomsDone);
+        SaveAndLoad(AllRoomsDone);
         At("KeypadSpot", "FlashLight");
         Assert.DoesNotContain("[sound]", At("CardSpot", "PU_keyCard_Amada"));
         Assert.Contains("[sound] Audio4: generic[14]", At("CardSpot", "CardHolder"));
@@ -228,8 +227,9 @@ public class MainLevelTests : Play
         string read = At("PurgeSpot", "Button3", "Button3", "Button1", "Button2") + Do("wait 24");
         int[] code = Regex.Matches(read, @"PurgeHead: lines\[(\d+)\]").Select(m => int.Parse(m.Groups[1].Value)).Where(n => n < 10).Take(11).ToArray();
         Assert.Equal(11, code.Length);
-        for (int w = 10; w >= 0; w--) At("PurgeDoorSpot", Enumerable.Repeat("PurgeWheel" + w, w == 10 ? (code[w] + 9) % 10 : code[w]).ToArray());
-        Assert.DoesNotContain("PurgeDoor", Do("wait 0.1"));
+        string near = "";
+        for (int w = 10; w >= 0; w--) near += At("PurgeDoorSpot", Enumerable.Repeat("PurgeWheel" + w, w == 10 ? (code[w] + 9) % 10 : code[w]).ToArray());
+        Assert.DoesNotContain("PurgeDoor:", near);
         Assert.Contains("[anim] PurgeDoor: Open", At("PurgeDoorSpot", "PurgeWheel10"));
         Assert.True(DataManager.Ins.pDoorOpen);
     }
@@ -239,7 +239,7 @@ public class MainLevelTests : Play
     {
         NewGame();
         Assert.Contains("[sound] Audio4: generic[14]", At("TestingSpot", "Amada"));
-        LoadEdited(AllRoomsDone);
+        SaveAndLoad(AllRoomsDone);
         string wrong = At("TestingSpot", "Shurin", "Amada", "Ark", "Wilrem");
         Assert.Contains("[sound] Audio3: generic[0]", wrong);
         Assert.DoesNotContain("TestingDoor", wrong);
@@ -262,28 +262,20 @@ public class MainLevelTests : Play
     }
 
     [Fact]
-    public void PlaceboButtonsCountOncePerButton()
+    public void PlaceboButtonsCountOncePerButtonAndTheirAchievementReachesSteam()
     {
         NewGame();
         At("PbuttonSpot", "Pbutton2", "Pbutton2", "Pbutton4");
         Assert.Equal(2, DataManager.Ins.placeboButton);
         Assert.False(Get<Collider>("Pbutton2").enabled);
         Assert.Contains("Achievement unlocked: TS_PBUTTONS", At("PbuttonSpot", "Pbutton1", "Pbutton3", "Pbutton5"));
-    }
-
-    [Fact]
-    public void AchievementsReachSteamAsUnlockedAndStoredStats()
-    {
-        NewGame();
-        At("PbuttonSpot", "Pbutton1", "Pbutton2", "Pbutton3", "Pbutton4", "Pbutton5");
         Steamworks.SteamUserStats.GetAchievement("TS_PBUTTONS", out bool achieved);
         Steamworks.SteamUserStats.GetStat("TS_PBUTTONS", out int stat);
-        Assert.True(achieved);
-        Assert.Equal(1, stat);
+        Assert.True(achieved && stat == 1);
     }
 
     [Fact]
-    public void PauseStopsTimeOffersSaveAndMenuByStateAndReturnsToTheTitle()
+    public void PauseStopsTimeAndOffersSaveAndMenuByState()
     {
         NewGame();
         Do("press Escape");
@@ -341,7 +333,8 @@ public class MainLevelTests : Play
         Do("anim MonsterModel ChangeMat");
         Assert.Contains("material normal", Show("MonsterMesh"));
         Assert.Contains("[text] WallTerminalText: naw we good", Do("wait 4"));
-        Do("click DoorButton0");
+        Assert.Contains("[anim] Locker: trigger Step", At("LockerSpot", "LockerDoor"));
+        Assert.False(Get<Collider>("LockerDoor").enabled);
     }
 
     [Fact]
@@ -374,7 +367,7 @@ public class MainLevelTests : Play
     public void LoadedFlagsReopenTheFinalDoorsTheMazeAndTheSecretDoor()
     {
         NewGame();
-        string load = LoadEdited(("TerminalDoorSolve", true), ("pDoorOpen", true), ("testDoorOpen", true), ("_EEdev", true),
+        string load = SaveAndLoad(("TerminalDoorSolve", true), ("pDoorOpen", true), ("testDoorOpen", true), ("_EEdev", true),
             ("cardDoorOpen", true), ("cardDestroyed", true));
         Assert.Contains("[anim] PurgeDoor: Open", load);
         Assert.Contains("[anim] TestingDoor: Open", load);

@@ -93,7 +93,7 @@ public static partial class Scenes
     static void MainLevel()
     {
         Build.Add<EventSystem>("EventSystem");
-        AudioManager audio = MainAudio();
+        MainAudio();
         Build.Add<Tweener>("Tweener");
         Build.Add<WorldAnimController>("WorldAnimController");
         ObjectHolder holder = Level.Holder = Build.Add<ObjectHolder>("ObjectHolder");
@@ -101,14 +101,14 @@ public static partial class Scenes
 
         GameObject player = MainPlayer(out Camera cam, out PlayerBehavior pb);
         MainMonster(player, cam, pb);
-        InGameUiHandler ui = MainUi(player, cam, out Text savedText, out GameObject pause);
+        InGameUiHandler ui = MainUi(player, cam, out Text savedText);
         MainInteract(ui, savedText);
         MasterController master = Build.Add<MasterController>("MasterController");
         master.Player = player.transform;
         master.doorPuzzlelockLED = Level.Lamp("MasterLED", "doorPuzzlelockLED");
         DoorPuzzle(master);
-        Room2(master);
-        MainRoomStubs(master);
+        Room2();
+        MainRoomStubs();
         FlashlightAndCard(master, ui);
         EndArea();
         Terminal();
@@ -214,7 +214,7 @@ public static partial class Scenes
         cm.CamHelper = helper.transform;
     }
 
-    static InGameUiHandler MainUi(GameObject player, Camera cam, out Text savedText, out GameObject pause)
+    static InGameUiHandler MainUi(GameObject player, Camera cam, out Text savedText)
     {
         GameObject hud = Build.Obj("HUD");
         Transform h = hud.transform;
@@ -222,7 +222,7 @@ public static partial class Scenes
         savedText = Build.Text("SavedText", h);
         savedText.text = "saved";
         Level.Off(savedText.gameObject);
-        pause = Level.Off(Build.Obj("PausePanel", h));
+        GameObject pause = Level.Off(Build.Obj("PausePanel", h));
         GameObject options = Level.Off(Build.Obj("InGameOptions", h));
         InGameUiHandler ui = hud.AddComponent<InGameUiHandler>();
         ui.Player = player;
@@ -329,7 +329,7 @@ public static partial class Scenes
     }
 
     // Room 2 (Amada): the dial over five rings, turned left or right, and its reset.
-    static void Room2(MasterController master)
+    static void Room2()
     {
         Transform s = RoomFrame(2, out GameObject trigger, out GameObject ebutton);
         PuzzleRoom2 r = Build.Add<PuzzleRoom2>("PuzzleRoom2");
@@ -439,6 +439,10 @@ public static partial class Scenes
         EasterEggManager egg = Build.Add<EasterEggManager>("EasterEggManager");
         egg.pwheel = Level.Row("EEwheel", 1, 6, Level.Spot("EasterEggSpot", 40, 40), "EEwheel");
         egg.door = Build.Obj("SecretDoor", null, 40, 1.5f, 44);
+
+        // A locker: its door (tag Animate) plays the parent's animator once.
+        GameObject locker = Level.Anim("Locker", 100, 1.6f, 38.5f);
+        Level.Hit("LockerDoor", Level.Spot("LockerSpot", 100, 40), 0, -1.5f, "Animate").transform.SetParent(locker.transform, true);
 
         PbuttonsManager pb = Build.Add<PbuttonsManager>("PbuttonsManager");
         pb.buttons = Level.Row("Pbutton", 1, 5, Level.Spot("PbuttonSpot", 60, 40), "Pbutton");

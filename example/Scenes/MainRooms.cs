@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static void MainRoomStubs(MasterController master)
+    static void MainRoomStubs()
     {
         Transform s1 = RoomFrame(1, out GameObject t1, out GameObject e1);
         Room1(s1, t1, e1);
