@@ -368,7 +368,7 @@ public class MainLevelTests : Play
     {
         NewGame();
         string load = SaveAndLoad(("TerminalDoorSolve", true), ("pDoorOpen", true), ("testDoorOpen", true), ("_EEdev", true),
-            ("cardDoorOpen", true), ("cardDestroyed", true));
+            ("cardDoorOpen", true), ("cardDestroyed", true), ("ledkey", 3));
         Assert.Contains("[anim] PurgeDoor: Open", load);
         Assert.Contains("[anim] TestingDoor: Open", load);
         Assert.Contains("[anim] CardDoor: Open", load);
@@ -376,5 +376,8 @@ public class MainLevelTests : Play
         Assert.Contains("text \"CONNECTED\"", Show("Reading"));
         Assert.Equal(0, Layer("EEwheel3"));
         Assert.True(Obj("PU_keyCard_Amada") == null && Obj("Card").activeInHierarchy);
+        Assert.False(Get<Collider>("DoorButton2").enabled);
+        At("DoorPuzzleSpot", "DoorButton3");
+        Assert.False(Get<Collider>("DoorButton3").enabled);
     }
 }
