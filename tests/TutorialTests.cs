@@ -173,10 +173,9 @@ public class TutorialTests : Play
         Do("press Space", "wait 7", "press Escape");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Obj("PauseMenu").activeSelf);
-        string jump = Do("button SkipTutorial", "wait 1.5");
-        Assert.Contains("[scene] LoadMain", jump);
-        Assert.Contains("[scene] main", jump);
+        Assert.Contains("[scene] LoadMain", Do("button SkipTutorial"));
         Assert.True(StaticDataManager.Ins.tutorialComplete);
+        Assert.Contains("[scene] main", Do("wait 1.5"));
     }
 
     [Fact]
