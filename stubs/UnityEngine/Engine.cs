@@ -224,17 +224,21 @@ namespace UnityEngine
 
         static void Broadcast(string name, Func<MonoBehaviour, bool> filter = null)
         {
-            foreach (GameObject go in objects.ToList())
+            var targets = new List<MonoBehaviour>();
+            foreach (GameObject go in objects)
             {
                 if (go.destroyed || !go.scene.IsValid() || !go.activeInHierarchy) continue;
-                foreach (Component c in go.components.ToList())
+                foreach (Component c in go.components)
                 {
-                    if (c is MonoBehaviour mb && mb.enabledFlag && !mb.destroyed && mb.awoken && go.activeInHierarchy
-                        && (filter == null || filter(mb)))
+                    if (c is MonoBehaviour mb && mb.enabledFlag && mb.awoken && (name == "Start" ? !mb.started : FindMethod(mb.GetType(), name, 0) != null))
                     {
-                        Call(mb, name);
+                        targets.Add(mb);
                     }
                 }
+            }
+            foreach (MonoBehaviour mb in targets)
+            {
+                if (mb.enabledFlag && !mb.destroyed && mb.gameObject.activeInHierarchy && (filter == null || filter(mb))) Call(mb, name);
             }
         }
 

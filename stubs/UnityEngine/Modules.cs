@@ -2,6 +2,7 @@
 // UnityEngine.Rendering: scenes load by name or build index at the end of the frame; a NavMeshAgent
 // walks straight to its destination at its speed unless stopped; NavMesh.Raycast is blocked by any
 // solid collider between the two points; videos keep their play state.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine.SceneManagement
@@ -71,6 +72,9 @@ namespace UnityEngine.AI
 
     public class NavMeshAgent : Behaviour
     {
+        static readonly List<NavMeshAgent> all = new List<NavMeshAgent>();
+        public NavMeshAgent() { all.Add(this); }
+
         public float speed = 3.5f;
         public float stoppingDistance;
         public bool isStopped;
@@ -83,9 +87,10 @@ namespace UnityEngine.AI
 
         internal static void MoveAll()
         {
-            foreach (NavMeshAgent a in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<NavMeshAgent>()).ToList())
+            all.RemoveAll(a => a.destroyed);
+            foreach (NavMeshAgent a in all.ToList())
             {
-                if (!a.enabled || a.isStopped) continue;
+                if (!a.enabled || a.isStopped || !a.gameObject.activeInHierarchy || !a.gameObject.scene.IsValid()) continue;
                 Vector3 p = a.transform.position;
                 Vector3 next = Vector3.MoveTowards(p, a.destination, a.speed * Time.deltaTime);
                 if ((next - p).sqrMagnitude > 1e-10f)

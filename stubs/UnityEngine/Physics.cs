@@ -122,17 +122,18 @@ namespace UnityEngine
         internal static void SimulateTriggers(HashSet<(Collider, Collider)> overlaps)
         {
             List<Collider> live = Engine.colliders.Where(c => c.Live).ToList();
+            Bounds[] bounds = live.Select(c => c.bounds).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
             {
                 Collider a = live[i];
-                Bounds ba = a.bounds;
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider b = live[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
+                    if (!bounds[i].Intersects(bounds[j])) continue;
                     if (a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform)) continue;
-                    if (ba.Intersects(b.bounds)) now.Add((a, b));
+                    now.Add((a, b));
                 }
             }
             foreach (var p in now.Where(p => !overlaps.Contains(p)).ToList())
@@ -162,6 +163,9 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        static readonly List<Camera> all = new List<Camera>();
+        public Camera() { all.Add(this); }
+
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
@@ -173,8 +177,8 @@ namespace UnityEngine
         {
             get
             {
-                return Engine.SceneObjects().Where(g => g.tag == "MainCamera")
-                    .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.isActiveAndEnabled);
+                all.RemoveAll(c => c.destroyed);
+                return all.FirstOrDefault(c => c.gameObject.tag == "MainCamera" && c.isActiveAndEnabled && c.gameObject.scene.IsValid());
             }
         }
 
