@@ -127,8 +127,11 @@ public class PlayerBehavior : MonoBehaviour
     {
         MonsterChase.Ins.canHideCheck = true;
         yield return new WaitForSeconds(hideCheckTime);
-        MonsterChase.Ins.canHideCheck = false;
-        MonsterChase.Ins.HideCheckReset();
+        if (!DataManager.Ins.dying)
+        {
+            MonsterChase.Ins.canHideCheck = false;
+            MonsterChase.Ins.HideCheckReset();
+        }
     }
 
     void OnTriggerEnter(Collider other)

@@ -9,39 +9,10 @@ using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
-public class MainLevelTests : Play
+public class MainLevelTests : MainPlay
 {
-    const string Settings = "{\"hasRun\":true,\"resolutionIndex\":2,\"qualitySettings\":3,\"shaderSettings\":2,\"volumeSetting\":1,\"mSens\":2,\"tutorialCoplete\":true}";
-
-    string NewGame()
-    {
-        File.WriteAllText(Path.Combine(DataPath, "GameSettings.json"), Settings);
-        return Do("press Escape", "wait 1.5", "button NewGame", "wait 1.5");
-    }
-
-    /// <summary>Walks to the spot and clicks each name in turn, waiting out the half-second lockout.</summary>
-    string At(string spot, params string[] names)
-    {
-        return Do(new[] { "walk " + spot }.Concat(names.SelectMany(n => new[] { "click " + n, "wait 0.6" })).ToArray());
-    }
-
-    string DoorPuzzle() { return At("DoorPuzzleSpot", "DoorButton0", "DoorButton1", "DoorButton2", "DoorButton3", "DoorButton4", "DoorButton5"); }
-
-    /// <summary>Saves at the uplink terminal, changes keys of the save (state the missing rooms would set), loads it.</summary>
-    string SaveAndLoad(params (string key, object value)[] keys)
-    {
-        At("HealthSpot", "HealthCheck");
-        var settings = new QuickSaveSettings { SecurityMode = SecurityMode.Aes, Password = "SAVE_PASSWORD_PLACEHOLDER" };
-        QuickSaveWriter w = QuickSaveWriter.Create("Elog", settings);
-        foreach (var k in keys) w.Write(k.key, k.value);
-        w.Commit();
-        return Do("press Escape", "button Menu", "wait 1", "button Load", "wait 1.5");
-    }
-
     (string, object)[] AllRoomsDone = { ("PuzzleRoom1Complete", true), ("PuzzleRoom2Complete", true), ("PuzzleRoom3Complete", true),
         ("PuzzleRoom4Complete", true), ("allComplete", true), ("puzzleComp", new[] { "Amada", "Shurin", "Ark", "Wilrem" }) };
-
-    string Show(string name) { return Do("show " + name); }
 
     static int Layer(string name) { return Obj(name).layer; }
 

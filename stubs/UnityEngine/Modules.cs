@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement, UnityEngine.AI, UnityEngine.Video and
 // UnityEngine.Rendering: scenes load by name or build index at the end of the frame; a NavMeshAgent
-// walks straight to its destination at its speed unless stopped; NavMesh.Raycast is blocked by any
+// walks straight to its destination at its speed on its own floor (its height kept) unless stopped; NavMesh.Raycast is blocked by any
 // solid collider between the two points; videos keep their play state.
 using System.Collections.Generic;
 using System.Linq;
@@ -92,7 +92,7 @@ namespace UnityEngine.AI
             {
                 if (!a.enabled || a.isStopped || !a.gameObject.activeInHierarchy || !a.gameObject.scene.IsValid()) continue;
                 Vector3 p = a.transform.position;
-                Vector3 next = Vector3.MoveTowards(p, a.destination, a.speed * Time.deltaTime);
+                Vector3 next = Vector3.MoveTowards(p, new Vector3(a.destination.x, p.y, a.destination.z), a.speed * Time.deltaTime);
                 if ((next - p).sqrMagnitude > 1e-10f)
                 {
                     Vector3 flat = new Vector3(next.x - p.x, 0, next.z - p.z);
