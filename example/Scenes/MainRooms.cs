@@ -43,9 +43,19 @@ public static partial class Scenes
         m.RoomTrigger = trigger;
     }
 
-    // The pressure valves (PressurePuzzle): handle boxes HandleBox1-4, switches SwitchLeft/Mid/Right.
+    // The pressure valves (PressurePuzzle): handle boxes HandleBox1-4 ahead of ValveSpot, each with its
+    // valve wheel (Valve1-4) inside; the switches SwitchLeft/Mid/Right behind it; the gauge light and
+    // the pressure door. The clicked objects are Untagged: InteractController.Activate reaches them by name.
     static void Valves()
     {
-        Build.Add<PressurePuzzle>("PressurePuzzle");
+        Transform s = Level.Spot("ValveSpot", 100, 20);
+        PressurePuzzle p = Build.Add<PressurePuzzle>("PressurePuzzle");
+        GameObject[] boxes = Level.Row("HandleBox", 1, 4, s, "Untagged");
+        p.valves = new GameObject[4];
+        for (int i = 0; i < 4; i++) p.valves[i] = Build.Obj("Valve" + (i + 1), boxes[i].transform, 0, 0, 0);
+        p.switches = new[] { Level.Hit("SwitchLeft", s, -0.4f, -1.5f), Level.Hit("SwitchMid", s, 0, -1.5f), Level.Hit("SwitchRight", s, 0.4f, -1.5f) };
+        p.pressureLight = Build.Obj("PressureLight", null, 100, 2.5f, 22).AddComponent<Light>();
+        p.pressureLight.color = Color.red;
+        p.door = Level.Anim("PressureDoor", 100, 1.5f, 24);
     }
 }
