@@ -1,7 +1,8 @@
 /*
  * Room 4 (Ark): five wheels, each turned one step of 360 / steps degrees about its local z by
  * WheelRotation. The wheels start at startSteps; when every wheel stands at its step in solution
- * the room master cleans the room up, and later turns do nothing.
+ * the room master cleans the room up, and later turns do nothing (nor any once a load restored the
+ * room as complete).
  */
 using DG.Tweening;
 using UnityEngine;
@@ -39,7 +40,7 @@ public class Puzzle4Controller : MonoBehaviour
 
     public void WheelRotation(int wheel)
     {
-        if (solved)
+        if (solved || DataManager.Ins.PuzzleRoom4Complete)
         {
             return;
         }

@@ -37,10 +37,13 @@ public static partial class Scenes
     static void Room4(Transform spot, GameObject trigger, GameObject ebutton)
     {
         GameObject r = Build.Obj("Puzzle4");
-        r.AddComponent<Puzzle4Controller>().enabled = false;
+        r.AddComponent<Puzzle4Controller>();
         Puzzle4RoomMaster m = r.AddComponent<Puzzle4RoomMaster>();
         m.Ebutton = ebutton;
         m.RoomTrigger = trigger;
+        // The five wheels in a row ahead of the spot, clicked as switches by name (no animator: their case plays none).
+        GameObject[] w = Level.Row("Wheel", 1, 5, spot, "InteractSwitch");
+        m.Wheel1 = w[0]; m.Wheel2 = w[1]; m.Wheel3 = w[2]; m.Wheel4 = w[3]; m.Wheel5 = w[4];
     }
 
     // The pressure valves (PressurePuzzle): handle boxes HandleBox1-4, switches SwitchLeft/Mid/Right.
