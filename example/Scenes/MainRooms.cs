@@ -22,15 +22,50 @@ public static partial class Scenes
         Build.Add<PuzzleOneManager>("PuzzleOneManager").enabled = false;
     }
 
-    // Room 3: core pieces (Puzzle3Master, PuzzleRoom3Controller).
+    // Room 3: core pieces (Puzzle3Master, PuzzleRoom3Controller). The core lies left of the spot, its
+    // axis (local x) along the room (+z); pieces 1-3 sit on its side facing the spot (60 degrees below,
+    // level, 60 degrees above), each with its movers along it (MoverButtonL, Down, Up, R), at x 2, -2
+    // and 0 between the end plates (the detectors) at -2.7 and 2.7. The takers lie on the far side:
+    // the core turned half a turn with the pieces at x -2, 0 and 2 puts every piece in its taker.
+    // RotateWhole stands right of the spot on CoreLever (its animator).
     static void Room3(Transform spot, GameObject trigger, GameObject ebutton)
     {
-        GameObject r = Build.Obj("Puzzle3");
-        r.AddComponent<Puzzle3Master>().enabled = false;
+        GameObject r = Build.Obj("Puzzle3", null, spot.position.x - 1.4f, 1.3f, 0);
+        r.transform.rotation = Quaternion.Euler(0, -90, 0);
+        Puzzle3Master m = r.AddComponent<Puzzle3Master>();
         PuzzleRoom3Controller c = r.AddComponent<PuzzleRoom3Controller>();
         c.p3Trigger = trigger;
         c.Ebutton = ebutton;
-        c.coreRotate = Build.Obj("CoreRotate", r.transform).transform;
+        c.coreRotate = m.coreRotate = Build.Obj("CoreRotate", r.transform).transform;
+        float[] angle = { -60, 0, 60 }, start = { 2, -2, 0 }, goal = { -2, 0, 2 };
+        string[] movers = { "MoverButtonL", "MoverButtonDown", "MoverButtonUp", "MoverButtonR" };
+        m.Takers = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject p = Room3Part("Piece" + (i + 1), m.coreRotate, start[i], angle[i], 0.5f, false, new Vector3(1.2f, 0.3f, 0.3f));
+            p.transform.localRotation = Quaternion.Euler(angle[i], 0, 0);
+            for (int k = 0; k < 4; k++)
+            {
+                GameObject b = Build.Obj(movers[k], p.transform, -0.45f + 0.3f * k, 0, -0.2f);
+                b.tag = "InteractSwitch";
+                b.layer = 8;
+                Build.Box<BoxCollider>(b, false, 0.1f);
+            }
+            m.Takers[i] = Room3Part("Taker" + (i + 1), r.transform, goal[i], angle[i] + 180, 0.5f, true, new Vector3(0.2f, 0.2f, 0.2f));
+        }
+        m.leftDetect = new[] { Room3Part("LeftDetect", r.transform, -2.7f, 0, 0, true, new Vector3(0.4f, 2, 2)) };
+        m.rightDetect = new[] { Room3Part("RightDetect", r.transform, 2.7f, 0, 0, true, new Vector3(0.4f, 2, 2)) };
+        GameObject lever = Level.Anim("CoreLever", spot.position.x + 0.4f, spot.position.y + 0.6f, spot.position.z + 1.5f);
+        Level.Hit("RotateWhole", spot, 0.4f, 1.5f, "InteractSwitch").transform.SetParent(lever.transform, true);
+    }
+
+    /// <summary>A part of room 3 at x along the core's axis, radius out from it at the angle (0 faces the spot), with its box.</summary>
+    static GameObject Room3Part(string name, Transform parent, float x, float angle, float radius, bool trigger, Vector3 size)
+    {
+        float a = angle * Mathf.Deg2Rad;
+        GameObject go = Build.Obj(name, parent, x, radius * Mathf.Sin(a), -radius * Mathf.Cos(a));
+        Build.Box<BoxCollider>(go, trigger).size = size;
+        return go;
     }
 
     // Room 4: wheels (Puzzle4Controller, Puzzle4RoomMaster).
