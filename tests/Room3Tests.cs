@@ -5,16 +5,14 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Room3Tests : Play
+public class Room3Tests : MainPlay
 {
-    const string Settings = "{\"hasRun\":true,\"resolutionIndex\":2,\"qualitySettings\":3,\"shaderSettings\":2,\"volumeSetting\":1,\"mSens\":2,\"tutorialCoplete\":true}";
-
     /// <summary>A new game, the door puzzle solved, room 3 chosen and entered.</summary>
     void EnterRoom3()
     {
-        File.WriteAllText(Path.Combine(DataPath, "GameSettings.json"), Settings);
-        Do("press Escape", "wait 1.5", "button NewGame", "wait 1.5");
-        Click("DoorPuzzleSpot", 0.6f, "DoorButton0", "DoorButton1", "DoorButton2", "DoorButton3", "DoorButton4", "DoorButton5", "PuzzleDoor2");
+        NewGame();
+        DoorPuzzle();
+        At("DoorPuzzleSpot", "PuzzleDoor2");
         Do("walk Room3Spot");
     }
 
@@ -43,8 +41,7 @@ public class Room3Tests : Play
         Assert.Contains("[anim] Room3Door1: Open", Click("Room3Spot", 0.6f, "P3DoorButton1"));
         Assert.DoesNotContain("Room3Door2", Click("Room3Spot", 0.6f, "P3DoorButton2"));
 
-        Click("HealthSpot", 0.6f, "HealthCheck");
-        string load = Do("press Escape", "button Menu", "wait 1", "button Load", "wait 1.5");
+        string load = SaveAndLoad();
         Assert.Contains("[anim] Room3Door1: Open", load);
         Assert.True(DataManager.Ins.PuzzleRoom3Complete && Obj("Room3Exit").activeInHierarchy && Obj("Room3Trigger") == null);
         string after = Click("Room3Spot", 0.6f, "RotateWhole", "Piece3/MoverButtonR") + Do("wait 13");

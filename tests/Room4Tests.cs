@@ -5,22 +5,13 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-public class Room4Tests : Play
+public class Room4Tests : MainPlay
 {
-    const string Settings = "{\"hasRun\":true,\"resolutionIndex\":2,\"qualitySettings\":3,\"shaderSettings\":2,\"volumeSetting\":1,\"mSens\":2,\"tutorialCoplete\":true}";
-
-    /// <summary>Walks to the spot and clicks each name in turn, waiting out the half-second lockout.</summary>
-    string At(string spot, params string[] names)
-    {
-        return Do(new[] { "walk " + spot }.Concat(names.SelectMany(n => new[] { "click " + n, "wait 0.6" })).ToArray());
-    }
-
     /// <summary>A new game (tutorial done), the door puzzle solved, room 4 chosen and entered.</summary>
     void EnterRoom4()
     {
-        File.WriteAllText(Path.Combine(DataPath, "GameSettings.json"), Settings);
-        Do("press Escape", "wait 1.5", "button NewGame", "wait 1.5");
-        At("DoorPuzzleSpot", "DoorButton0", "DoorButton1", "DoorButton2", "DoorButton3", "DoorButton4", "DoorButton5");
+        NewGame();
+        DoorPuzzle();
         Assert.Contains("[anim] Room4Door1: Open", At("DoorPuzzleSpot", "PuzzleDoor3"));
         Do("walk Room4Spot");
     }
@@ -67,8 +58,7 @@ public class Room4Tests : Play
         EnterRoom4();
         Assert.Contains("Achievement unlocked: TS_ROOM4", Turn("111122333334555"));
         At("Room4Spot", "P4DoorButton1");
-        At("HealthSpot", "HealthCheck");
-        string load = Do("press Escape", "button Menu", "wait 1", "button Load", "wait 1.5");
+        string load = SaveAndLoad();
         Assert.Contains("[anim] Room4Door1: Open", load);
         Assert.Null(Obj("Room4Trigger"));
         Assert.True(Obj("Room4Exit").activeSelf);

@@ -5,29 +5,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ValveTests : Play
+public class ValveTests : MainPlay
 {
-    const string Settings = "{\"hasRun\":true,\"resolutionIndex\":2,\"qualitySettings\":3,\"shaderSettings\":2,\"volumeSetting\":1,\"mSens\":2,\"tutorialCoplete\":true}";
-
-    void NewGame()
-    {
-        File.WriteAllText(Path.Combine(DataPath, "GameSettings.json"), Settings);
-        Do("press Escape", "wait 1.5", "button NewGame", "wait 1.5");
-    }
-
-    /// <summary>Walks to the spot and clicks each name in turn, waiting out the half-second lockout.</summary>
-    string At(string spot, params string[] names)
-    {
-        return Do(new[] { "walk " + spot }.Concat(names.SelectMany(n => new[] { "click " + n, "wait 0.6" })).ToArray());
-    }
-
-    /// <summary>Saves at the uplink terminal, then Menu and Load.</summary>
-    string SaveAndLoad()
-    {
-        At("HealthSpot", "HealthCheck");
-        return Do("press Escape", "button Menu", "wait 1", "button Load", "wait 1.5");
-    }
-
     static readonly string[] Solution = { "SwitchLeft", "SwitchMid", "SwitchMid", "SwitchMid", "SwitchRight", "SwitchRight" };
 
     static float Turn(string name) { return Obj(name).transform.localEulerAngles.z; }
