@@ -147,6 +147,7 @@ public static class Host
             return;
         }
         cam.transform.LookAt(Centre(target));
+        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         Input.Press(KeyCode.Mouse0);
         Engine.Step();
     }

@@ -306,6 +306,8 @@ public class MainLevelTests : MainPlay
         Assert.Contains("[text] WallTerminalText: naw we good", Do("wait 4"));
         Assert.Contains("[anim] Locker: trigger Step", At("LockerSpot", "LockerDoor"));
         Assert.False(Get<Collider>("LockerDoor").enabled);
+        Assert.Contains("[log] Root Element: WorldCanvas \n GrandChild Element: WorldLabel", At("WorldUISpot", "WorldLabel"));
+        Assert.DoesNotContain("Root Element", At("LockerSpot", "LockerDoor"));
     }
 
     [Fact]

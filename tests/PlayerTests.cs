@@ -115,11 +115,13 @@ public class PlayerTests : MainPlay
     }
 
     [Fact]
-    public void TheMonsterSeesThePlayerOnItsFloorChasesGivesUpAndCatchesHim()
+    public void TheMonsterRunsWhileThePlayerIsInARoomSeesHimOnItsFloorChasesGivesUpAndCatchesHim()
     {
         NewGame();
         DoorPuzzle();
+        At("DoorPuzzleSpot", "PuzzleDoor1");
         Assert.Contains("[anim] MonsterModel: trigger Run", Do("walk Room2Spot", "wait 0.5"));
+        Assert.Contains("[anim] Room2Door1: Close", At("Room2Spot", "Room2Ebutton", "Room2Ebutton"));
         Assert.Contains("[anim] MonsterModel: trigger Walk", Do("walk PlayerStart", "wait 0.5"));
         Do("walk LowerFloorSpot", "wait 0.1");
         Assert.True(MonsterChase.Ins.chaseOn);

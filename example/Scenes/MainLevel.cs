@@ -524,6 +524,10 @@ public static partial class Scenes
         tp.Player = player.GetComponent<Collider>();
         tp.Monster = Level.Monster;
         Build.Add<TerminalPuzzleDriver>("TerminalPuzzleDriver").turners = new[] { Build.Text("Turner1"), Build.Text("Turner2") };
-        Build.Add<WorldUI>("WorldCanvas");
+        // A world-space canvas on the WorldUI layer: a panel and, just before it, its label.
+        Transform ws = Level.Spot("WorldUISpot", 100, 60);
+        GameObject panel = Level.Hit("WorldCanvas", ws, 0, 1.6f, "Untagged", 9, 1f);
+        panel.AddComponent<WorldUI>();
+        Level.Hit("WorldLabel", ws, 0, 1f, "Untagged", 9, 0.1f).transform.SetParent(panel.transform, true);
     }
 }

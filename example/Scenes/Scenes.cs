@@ -10,6 +10,8 @@ public static partial class Scenes
 
     public static void RegisterAll()
     {
+        LayerMask.names[8] = "Interact";
+        LayerMask.names[9] = "WorldUI";
         ProfileMenu = new PostProcessingProfile { name = "profileMenu" };
         ProfileGame = new PostProcessingProfile { name = "profileGame" };
         SteamPrefab = Engine.Prefab(() =>

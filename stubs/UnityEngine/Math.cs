@@ -285,8 +285,10 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask m) { return m.value; }
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-        static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public static int NameToLayer(string layerName) { return Array.IndexOf(builtIn, layerName); }
+        /// <summary>The project's layer names: Unity's built-in ones; a host names the user layers (8 to 31).</summary>
+        public static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+            "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
+        public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
     }
 
     public static class Mathf

@@ -60,8 +60,20 @@ namespace UnityEngine.EventSystems
 
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 
-        /// <summary>World UI is not drawn, so no UI element is ever under the pointer.</summary>
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { raycastResults.Clear(); }
+        /// <summary>The objects with a collider under the pointer, seen through the main camera, nearest first.</summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            Ray ray = Camera.main.ScreenPointToRay(eventData.position);
+            foreach (Collider c in Engine.colliders.Where(c => c.Live))
+            {
+                if (Physics.RayBox(ray.origin, ray.direction, c.bounds, out float d) && !c.bounds.Contains(ray.origin))
+                {
+                    raycastResults.Add(new RaycastResult { gameObject = c.gameObject, distance = d });
+                }
+            }
+            raycastResults.Sort((a, b) => a.distance.CompareTo(b.distance));
+        }
     }
 }
 
