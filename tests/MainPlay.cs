@@ -10,10 +10,11 @@ public abstract class MainPlay : Play
 {
     const string Settings = "{\"hasRun\":true,\"resolutionIndex\":2,\"qualitySettings\":3,\"shaderSettings\":2,\"volumeSetting\":1,\"mSens\":2,\"tutorialCoplete\":true}";
 
-    protected string NewGame()
+    /// <summary>From the logo to the main level by New Game, doing what is given on the title first.</summary>
+    protected string NewGame(params string[] onTitle)
     {
         File.WriteAllText(Path.Combine(DataPath, "GameSettings.json"), Settings);
-        return Do("press Escape", "wait 1.5", "button NewGame", "wait 1.5");
+        return Do(new[] { "press Escape", "wait 1.5" }.Concat(onTitle).Concat(new[] { "button NewGame", "wait 1.5" }).ToArray());
     }
 
     /// <summary>Walks to the spot and clicks each name in turn, waiting out the half-second lockout.</summary>

@@ -138,6 +138,15 @@ public class PlayerTests : MainPlay
     }
 
     [Fact]
+    public void AfterTheCheatCodeTheMonsterHasABigHead()
+    {
+        NewGame("type 87bh29");
+        DoorPuzzle();
+        Assert.Equal(2.85f, Obj("HeadBone").transform.localScale.x, 2);
+        Assert.Equal(0.8f, Obj("Monster").transform.localScale.x, 2);
+    }
+
+    [Fact]
     public void TheProximityAlarmSoundsEachTimeTheMonsterComesNear()
     {
         NewGame();
