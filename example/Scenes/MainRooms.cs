@@ -16,10 +16,36 @@ public static partial class Scenes
         Valves();
     }
 
-    // Room 1: sliding blocks (PuzzleOneManager, PuzzleOneBlockInfo, PuzzleOneChecker).
+    // Room 1: sliding blocks (PuzzleOneManager, PuzzleOneBlockInfo, PuzzleOneChecker). The holders
+    // Space0-8 stand in a 3 by 3 wall (0 1 2 / 3 8 4 / 5 6 7, 0.5 m apart) at z 3.5, just past the room
+    // trigger; the blocks Block1-8(Clone) are clicked from Room1BlockSpot, 1.5 m before the wall.
     static void Room1(Transform spot, GameObject trigger, GameObject ebutton)
     {
-        Build.Add<PuzzleOneManager>("PuzzleOneManager").enabled = false;
+        PuzzleOneManager m = Build.Add<PuzzleOneManager>("PuzzleOneManager");
+        Transform s = Level.Spot("Room1BlockSpot", spot.position.x, 2);
+        int[] cell = { 0, 1, 2, 3, 5, 6, 7, 8, 4 };
+        m.BlockHolder = new GameObject[9];
+        for (int h = 0; h < 9; h++)
+        {
+            GameObject space = Level.Trigger("Space" + h, s.position.x + (cell[h] % 3 - 1) * 0.5f, 2.1f - cell[h] / 3 * 0.5f, 3.5f, 0.4f);
+            space.transform.SetParent(m.transform, true);
+            space.AddComponent<PuzzleOneChecker>();
+            m.BlockHolder[h] = space;
+        }
+        m.Blocks = new GameObject[8];
+        for (int k = 0; k < 8; k++)
+        {
+            m.Blocks[k] = Engine.Prefab(() =>
+            {
+                GameObject b = Level.Trigger("Block" + (k + 1), 0, 0, 0, 0.4f, "Puzzle1Block");
+                b.layer = 8;
+                b.AddComponent<PuzzleOneBlockInfo>();
+                return b;
+            });
+        }
+        m.CanBeMovedTo = m.BlockHolder[8].transform;
+        m.roomTrigger = trigger;
+        m.Ebutton = ebutton;
     }
 
     // Room 3: core pieces (Puzzle3Master, PuzzleRoom3Controller).

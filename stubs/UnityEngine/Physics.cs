@@ -34,7 +34,7 @@ namespace UnityEngine
             }
         }
 
-        internal bool Live { get { return !destroyed && enabledFlag && gameObject.activeInHierarchy; } }
+        internal bool Live { get { return !destroyed && enabledFlag && gameObject.activeInHierarchy && gameObject.scene.IsValid(); } }
     }
 
     public class BoxCollider : Collider { }
