@@ -3,7 +3,7 @@
  * Start places Block1 ... Block8 by sliding them from the solved arrangement (block k+1 on holder k,
  * holder 8 free) shuffleMoves times, so the puzzle can always be solved. A clicked block moves into
  * the free space when its PuzzleOneBlockInfo says it may. Once every block sits on its holder the
- * room finishes as the other rooms do.
+ * room finishes as the other rooms do; a room a load restored as complete does not finish again.
  */
 using System.Collections.Generic;
 using DG.Tweening;
@@ -85,7 +85,7 @@ public class PuzzleOneManager : MonoBehaviour
 
     void Update()
     {
-        if (!solved && Holder0 && Holder1 && Holder2 && Holder3 && Holder4 && Holder5 && Holder6 && Holder7)
+        if (!solved && !DataManager.Ins.PuzzleRoom1Complete && Holder0 && Holder1 && Holder2 && Holder3 && Holder4 && Holder5 && Holder6 && Holder7)
         {
             solved = true;
             foreach (GameObject block in BlockIns)
