@@ -50,7 +50,7 @@ public class EndTests : Play
     {
         EnterEnd(0, 0, 0);
         string wrong = Press(Solve.Select(b => b == "A1/Right" ? "A1/Left" : b).ToArray());
-        Assert.Equal(10, wrong.Split('\n').Count(l => l.StartsWith("[sound] AudioSource0: generic[")));
+        Assert.Equal(10, wrong.Split('\n').Count(l => l.StartsWith("[sound] Audio0: generic[")));
         Assert.DoesNotContain("Testing successful", wrong);
         Assert.Equal(1.5f, Obj("EndDoor").transform.position.y, 2);
 

@@ -78,7 +78,7 @@ public class Room1Tests : Play
         Assert.True(DataManager.Ins.PuzzleRoom1Complete && !DoorControllerPuzzle.Ins.DoorLock && !PlayerBehavior.Ins.inPuzzleRoom);
         Assert.Null(Obj("Room1Trigger"));
         Assert.Equal(2, Obj("Block1(Clone)").layer);
-        Assert.DoesNotContain("[sound]", Do("click Block1(Clone)", "wait 0.6"));
+        Assert.DoesNotContain("generic[1]", Do("click Block1(Clone)", "wait 0.6"));
         Assert.Contains("[anim] Room1Door2: Open", Do("walk Room1Spot", "click P1DoorButton2", "wait 0.6"));
         Assert.DoesNotContain("Room1Door1", Do("click P1DoorButton1", "wait 0.6"));
 

@@ -51,11 +51,7 @@ public static partial class Scenes
         interact.scanComplete = Build.Texture("scanComplete");
         interact.waitForScan = Build.Texture("waitForScan");
 
-        AudioManager audio = Build.Add<AudioManager>("AudioManager");
-        audio.audioSources = new AudioSource[8];
-        for (int i = 0; i < 8; i++) audio.audioSources[i] = Build.Source("AudioSource" + i, audio.transform);
-        audio.generic = Build.Clips("generic", 18);
-        audio.eventClips = Build.Clips("eventClips", 3);
+        Audio(8);
 
         SaveGame save = Build.Add<SaveGame>("SaveLoad");
         save.player = player;

@@ -93,7 +93,7 @@ public static partial class Scenes
     static void MainLevel()
     {
         Build.Add<EventSystem>("EventSystem");
-        MainAudio();
+        Audio(12).PlayerZone = Build.Add<AudioReverbZone>("PlayerZone");
         Build.Add<Tweener>("Tweener");
         Build.Add<WorldAnimController>("WorldAnimController");
         ObjectHolder holder = Level.Holder = Build.Add<ObjectHolder>("ObjectHolder");
@@ -126,24 +126,6 @@ public static partial class Scenes
         ui.saveButton.onClick.AddListener(ui.SaveTextStarter);
         // Last, so every Start that sets an Ins or a first state has run when the save is read.
         Build.Add<LoadData>("LoadData").saveLoad = save.gameObject;
-    }
-
-    static AudioManager MainAudio()
-    {
-        AudioManager a = Build.Add<AudioManager>("AudioManager");
-        a.PlayerZone = a.gameObject.AddComponent<AudioReverbZone>();
-        a.audioSources = new AudioSource[12];
-        for (int i = 0; i < 12; i++) a.audioSources[i] = Build.Source("Audio" + i, a.transform);
-        a.PAsystem = new[] { Build.Source("PA1", a.transform), Build.Source("PA2", a.transform) };
-        a.generic = Build.Clips("generic", 25);
-        a.puzzleRooms = Build.Clips("puzzleRooms", 25);
-        a.eventClips = Build.Clips("eventClips", 25);
-        a.allBound = Build.Clips("allBound", 25);
-        a.numberStation = Build.Clips("numberStation", 25);
-        a.Monster = Build.Clips("Monster", 25);
-        a.pa = Build.Clips("pa", 25);
-        a.mechanical = Build.Clips("mechanical", 25);
-        return a;
     }
 
     static GameObject MainPlayer(out Camera cam, out PlayerBehavior pb)
@@ -245,25 +227,7 @@ public static partial class Scenes
 
         Transform o = options.transform;
         InGameOptionsManager om = hud.AddComponent<InGameOptionsManager>();
-        om.mainCam = cam;
-        om.profileMenu = ProfileMenu;
-        om.profileGame = ProfileGame;
-        om.resetGamma = Build.Button("ResetGamma", o);
-        om.screenSpaceReflectionToggle = Build.Add<Toggle>("Reflections", o);
-        om.bloomToggle = Build.Add<Toggle>("Bloom", o);
-        om.fullScreenToggle = Build.Add<Toggle>("FullScreen", o);
-        om.vSyncToggle = Build.Add<Toggle>("VSync", o);
-        om.invertY = Build.Add<Toggle>("InvertY", o);
-        om.invertX = Build.Add<Toggle>("InvertX", o);
-        om.aaToggle = Build.Add<Toggle>("AntiAliasing", o);
-        om.lookSensitivity = Slider("LookSensitivity", o, 0.1f, 10f);
-        om.gammaSlider = Slider("Gamma", o, -1f, 1f);
-        om.soundVolumeSlider = Slider("Volume", o, 0f, 1f);
-        om.resolutionDropdown = Build.Add<Dropdown>("Resolution", o);
-        om.qualitySettings = Dropdown("Quality", o, "Very Low", "Low", "Medium", "High", "Very High", "Ultra");
-        om.shaderQuality = Dropdown("ShaderQuality", o, "Off", "Mid", "High");
-        om.cancel = Build.Button("CancelOptions", o);
-        om.applyButton = Build.Button("Apply", o);
+        OptionsControls(om, o, cam);
         return ui;
     }
 

@@ -67,26 +67,8 @@ public static partial class Scenes
         Build.Button("Cancel", panel.transform, newGame.CancelPanel);
 
         Transform o = optionsCanvas.transform;
-        options.mainCam = Camera(menu);
+        OptionsControls(options, o, Camera(menu));
         options.renderCam = renderCam;
-        options.profileMenu = ProfileMenu;
-        options.profileGame = ProfileGame;
-        options.resetGamma = Build.Button("ResetGamma", o);
-        options.screenSpaceReflectionToggle = Build.Add<Toggle>("Reflections", o);
-        options.bloomToggle = Build.Add<Toggle>("Bloom", o);
-        options.fullScreenToggle = Build.Add<Toggle>("FullScreen", o);
-        options.vSyncToggle = Build.Add<Toggle>("VSync", o);
-        options.invertY = Build.Add<Toggle>("InvertY", o);
-        options.invertX = Build.Add<Toggle>("InvertX", o);
-        options.aaToggle = Build.Add<Toggle>("AntiAliasing", o);
-        options.lookSensitivity = Slider("LookSensitivity", o, 0.1f, 10f);
-        options.gammaSlider = Slider("Gamma", o, -1f, 1f);
-        options.soundVolumeSlider = Slider("Volume", o, 0f, 1f);
-        options.resolutionDropdown = Build.Add<Dropdown>("Resolution", o);
-        options.qualitySettings = Dropdown("Quality", o, "Very Low", "Low", "Medium", "High", "Very High", "Ultra");
-        options.shaderQuality = Dropdown("ShaderQuality", o, "Off", "Mid", "High");
-        options.cancel = Build.Button("CancelOptions", o);
-        options.applyButton = Build.Button("Apply", o);
         options.tutorial = Build.Button("ResetTutorial", o);
 
         keyBindUI keys = Build.Add<keyBindUI>("KeyBindings", o);

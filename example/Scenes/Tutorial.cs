@@ -71,19 +71,8 @@ public static partial class Scenes
         GameObject camHelper = Build.Obj("CamHelper", sequencer.transform, 0, 0.7f, 0);
 
         // Audio: eleven sources, the clip libraries the tutorial indexes
-        AudioManager audio = Build.Add<AudioManager>("AudioManager");
+        AudioManager audio = Audio(11);
         audio.PlayerZone = zone;
-        audio.audioSources = new AudioSource[11];
-        for (int i = 0; i < 11; i++) audio.audioSources[i] = Build.Source("Audio" + i, audio.transform);
-        audio.generic = Build.Clips("generic", 21);
-        audio.puzzleRooms = Build.Clips("puzzleRooms", 1);
-        audio.eventClips = Build.Clips("eventClips", 18);
-        audio.allBound = Build.Clips("allBound", 9);
-        audio.numberStation = Build.Clips("numberStation", 1);
-        audio.Monster = Build.Clips("Monster", 1);
-        audio.mechanical = Build.Clips("mechanical", 1);
-        audio.PAsystem = new AudioSource[0];
-        audio.pa = Build.Clips("pa", 1);
 
         // UI: the HUD (crosshair), hints, captions, the pause panel
         GameObject hud = Build.Obj("HUD");

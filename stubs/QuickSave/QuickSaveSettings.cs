@@ -1,3 +1,4 @@
+// Part of the QuickSave stand-in (moved here from src/ beside the rest of it).
 /*
  * Holds QuickSave options; a new instance starts with SecurityMode.None and Password left null.
  */
