@@ -29,6 +29,7 @@ public class PlayerTests : MainPlay
         string death = Do("wait 6");
         Assert.Contains("[scene] title", death);
         Assert.Contains("Achievement unlocked: TS_DIE", death);
+        Assert.True(DataManager.Ins != null && DataManager.Ins.bioReads == 0 && !DataManager.Ins.dying);
     }
 
     [Fact]
