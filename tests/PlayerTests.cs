@@ -151,6 +151,7 @@ public class PlayerTests : MainPlay
     public void TheProximityAlarmSoundsEachTimeTheMonsterComesNear()
     {
         NewGame();
+        Random.InitState(3);
         DoorPuzzle();
         Assert.Equal(0, DataManager.Ins.proximity);
         Do("walk HideSpot4");
