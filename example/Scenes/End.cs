@@ -25,7 +25,7 @@ public static partial class Scenes
 
         GameObject player = Build.Obj("Player");
         player.tag = "Player";
-        Build.Box<CharacterController>(player).size = new Vector3(1, 2, 1);
+        Build.Box<BoxCollider>(player).size = new Vector3(1, 2, 1);
         player.AddComponent<FirstPersonController>();
         Camera cam = Build.Camera("Main Camera", player.transform, true);
         cam.transform.localPosition = new Vector3(0, 0.8f, 0);

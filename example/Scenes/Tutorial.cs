@@ -58,7 +58,7 @@ public static partial class Scenes
         // The player: body, controller, camera, camera sequencer and the helper the shots end on
         GameObject player = Build.Obj("Player", null, 0, 1, -8);
         player.tag = "Player";
-        CharacterController body = Build.Add<CharacterController>(player);
+        BoxCollider body = Build.Add<BoxCollider>(player);
         body.size = new Vector3(0.6f, 1.8f, 0.6f);
         Build.Add<FirstPersonController>(player);
         Build.Add<PlayerBehaviorTut>(player);

@@ -14,7 +14,7 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, OutBounce }
+    public enum Ease { Linear, OutQuad, InOutQuad, OutCubic, OutBounce }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
     public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
 
@@ -23,28 +23,19 @@ namespace DG.Tweening
         internal Object target;
         internal float duration, elapsed;
         internal Ease ease = Ease.OutQuad;
-        internal bool relative, started, killed;
+        internal bool relative, started;
         internal TweenCallback onComplete;
 
         internal abstract void Begin();
         internal abstract void Apply(float t);
-
-        public bool IsActive() { return !killed; }
-        public void Kill() { killed = true; }
 
         internal static float Evaluate(Ease e, float t)
         {
             switch (e)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
                 case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 2) / 2f;
-                case Ease.InCubic: return t * t * t;
                 case Ease.OutCubic: return 1f - (float)Math.Pow(1f - t, 3);
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 3) / 2f;
                 case Ease.OutBounce: return Bounce(t);
                 default: return 1f - (1f - t) * (1f - t);
             }
@@ -88,7 +79,7 @@ namespace DG.Tweening
         {
             foreach (Tween t in tweens.ToList())
             {
-                if (t.killed || (!(t.target is null) && t.target == null)) { tweens.Remove(t); continue; }
+                if (!(t.target is null) && t.target == null) { tweens.Remove(t); continue; }
                 if (!t.started) { t.started = true; t.Begin(); }
                 t.elapsed += Time.deltaTime;
                 float k = t.duration <= 0 ? 1f : Math.Min(1f, t.elapsed / t.duration);
@@ -96,13 +87,10 @@ namespace DG.Tweening
                 if (k >= 1f)
                 {
                     tweens.Remove(t);
-                    t.killed = true;
                     t.onComplete?.Invoke();
                 }
             }
         }
-
-        public static int KillAll() { int n = tweens.Count; tweens.Clear(); return n; }
 
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
@@ -111,16 +99,6 @@ namespace DG.Tweening
                 Vector3 from = Vector3.zero, to = endValue;
                 tw.begin = () => { from = getter(); if (tw.relative) to = from + endValue; };
                 tw.apply = k => setter(Vector3.LerpUnclamped(from, to, k));
-            });
-        }
-
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return Add(null, duration, tw =>
-            {
-                float from = 0, to = endValue;
-                tw.begin = () => { from = getter(); if (tw.relative) to = from + endValue; };
-                tw.apply = k => setter(from + (to - from) * k);
             });
         }
     }
@@ -246,18 +224,6 @@ namespace DG.Tweening
         public static Tweener DOFade(this Graphic g, float end, float duration)
         {
             var t = Colour(g, () => g.color, c => g.color = c, new Color(0, 0, 0, end), true);
-            t.duration = duration;
-            return t;
-        }
-        public static Tweener DOColor(this Material m, Color end, float duration)
-        {
-            var t = Colour(m, () => m.color, c => m.color = c, end, false);
-            t.duration = duration;
-            return t;
-        }
-        public static Tweener DOColor(this Light l, Color end, float duration)
-        {
-            var t = Colour(l, () => l.color, c => l.color = c, end, false);
             t.duration = duration;
             return t;
         }

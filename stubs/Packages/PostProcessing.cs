@@ -15,7 +15,7 @@ namespace UnityEngine.PostProcessing
     {
         public struct LinearWheelsSettings
         {
-            public Color lift, gamma, gain;
+            public Color gamma;
         }
 
         public struct ColorWheelsSettings

@@ -26,10 +26,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake;
-        public bool ignoreListenerPause;
-        public float spatialBlend;
         bool playing, paused;
         float startedAt;
 
@@ -63,15 +59,11 @@ namespace UnityEngine
             paused = false;
         }
         public void Pause() { paused = true; }
-        public void UnPause() { paused = false; }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController;
         public string state = "";
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly HashSet<string> triggers = new HashSet<string>();
@@ -87,13 +79,7 @@ namespace UnityEngine
         }
         public void SetTrigger(string n) { triggers.Add(n); Show("trigger " + n); }
         public void ResetTrigger(string n) { triggers.Remove(n); }
-        public bool IsTriggerSet(string n) { return triggers.Contains(n); }
-        public void SetBool(string n, bool v) { parameters[n] = v; Show(n + " = " + v); }
         public void SetInteger(string n, int v) { parameters[n] = v; Show(n + " = " + v); }
-        public void SetFloat(string n, float v) { parameters[n] = v; }
-        public bool GetBool(string n) { return parameters.TryGetValue(n, out object v) && (bool)v; }
-        public int GetInteger(string n) { return parameters.TryGetValue(n, out object v) ? (int)v : 0; }
-        public float GetFloat(string n) { return parameters.TryGetValue(n, out object v) ? (float)v : 0f; }
         public void StopPlayback() { Show("stop playback"); }
         public string Describe()
         {
@@ -102,14 +88,11 @@ namespace UnityEngine
         }
     }
 
-    public enum LightType { Spot, Directional, Point, Area }
-
     public class Light : Behaviour
     {
         public Color color = Color.white;
         public float intensity = 1f;
         public float range = 10f;
-        public LightType type = LightType.Point;
     }
 
     public class Texture : Object
@@ -129,7 +112,6 @@ namespace UnityEngine
             pixels = new Color[width * height];
         }
         public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void Apply() { }
     }
 
@@ -138,8 +120,6 @@ namespace UnityEngine
         public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
-
-    public class Shader : Object { }
 
     /// <summary>Immediate-mode drawing: nothing is drawn.</summary>
     public static class GUI
@@ -155,15 +135,10 @@ namespace UnityEngine
         public Material(Material source) { name = source.name; foreach (var p in source.props) props[p.Key] = p.Value; }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public void SetColor(string n, Color c) { props[n] = c; }
         public Color GetColor(string n) { return props.TryGetValue(n, out object v) ? (Color)v : Color.white; }
         public void SetTexture(string n, Texture t) { props[n] = t; }
-        public Texture GetTexture(string n) { return props.TryGetValue(n, out object v) ? (Texture)v : null; }
-        public void SetFloat(string n, float f) { props[n] = f; }
-        public float GetFloat(string n) { return props.TryGetValue(n, out object v) ? (float)v : 0f; }
         public void EnableKeyword(string k) { props["keyword " + k] = true; }
-        public void DisableKeyword(string k) { props["keyword " + k] = false; }
         public string Describe()
         {
             return name + " {" + string.Join(", ", props.Select(p => p.Key + ": " + (p.Value is Object o ? o.name : p.Value))) + "}";
@@ -175,7 +150,6 @@ namespace UnityEngine
         public bool enabled = true;
         public Material[] sharedMaterials = { new Material("material") };
         public Material material { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
     }
 

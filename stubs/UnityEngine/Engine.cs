@@ -276,13 +276,12 @@ namespace UnityEngine
 
             Broadcast("Update", mb => mb.started);
             AI.NavMeshAgent.MoveAll();
-            RunCoroutines(false);
+            RunCoroutines();
             RunInvokes();
             Frame?.Invoke();
             Broadcast("LateUpdate", mb => mb.started);
             Event.current = new Event { type = EventType.Repaint, shift = Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift) };
             Broadcast("OnGUI");
-            RunCoroutines(true);
             FlushDestroy();
             Input.EndFrame();
             if (pendingScene != null)
@@ -360,7 +359,6 @@ namespace UnityEngine
                 co.waiting = cur;
                 co.yieldFrame = Time.frameCount;
                 if (cur is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
-                else if (cur is WaitForSecondsRealtime wr) co.resumeAt = Time.realtimeSinceStartup + wr.seconds;
                 return;
             }
         }
@@ -371,25 +369,20 @@ namespace UnityEngine
             coroutines.Remove(co);
         }
 
-        static bool Ready(Coroutine co, bool endOfFrame)
+        static bool Ready(Coroutine co)
         {
             object w = co.waiting;
-            if (w is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
             if (co.yieldFrame >= Time.frameCount) return false;
             switch (w)
             {
                 case WaitForSeconds _: return Time.time >= co.resumeAt;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= co.resumeAt;
-                case WaitUntil u: return u.predicate();
-                case WaitWhile ww: return !ww.predicate();
                 case AsyncOperation op: return op.isDone;
                 case Coroutine c: return c.done;
                 default: return true;
             }
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine co in coroutines.ToList())
             {
@@ -397,7 +390,7 @@ namespace UnityEngine
                 MonoBehaviour o = co.owner;
                 if (o.destroyed || !o.gameObject.activeInHierarchy) { Finish(co); continue; }
                 bool ready;
-                try { ready = Ready(co, endOfFrame); }
+                try { ready = Ready(co); }
                 catch (Exception e) { Fail(e); Finish(co); continue; }
                 if (ready) Advance(co);
             }

@@ -17,7 +17,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle, string name, int buildIndex) { this.handle = handle; this.name = name; this.buildIndex = buildIndex; }
         internal static readonly Scene DontDestroy = new Scene(-1, "DontDestroyOnLoad", -1);
         public bool IsValid() { return handle != 0; }
-        public bool isLoaded { get { return handle != 0; } }
         public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
         public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
@@ -31,7 +30,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(null, sceneBuildIndex); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Engine.RequestLoad(null, sceneBuildIndex); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoad(sceneName, -1); }
-        public static Scene GetActiveScene() { return Engine.activeScene; }
     }
 }
 
@@ -46,8 +44,6 @@ namespace UnityEngine.AI
 
     public static class NavMesh
     {
-        public const int AllAreas = -1;
-
         /// <summary>True when a solid collider (not containing either end) lies between the points.</summary>
         public static bool Raycast(Vector3 source, Vector3 target, out NavMeshHit hit, int areaMask)
         {
@@ -76,14 +72,9 @@ namespace UnityEngine.AI
         public NavMeshAgent() { all.Add(this); }
 
         public float speed = 3.5f;
-        public float stoppingDistance;
         public bool isStopped;
         public Vector3 velocity;
         public Vector3 destination { get; set; }
-        public float remainingDistance { get { return Vector3.Distance(transform.position, destination); } }
-        public bool hasPath { get { return remainingDistance > stoppingDistance; } }
-        public bool SetDestination(Vector3 target) { destination = target; return true; }
-        public void Warp(Vector3 position) { transform.position = position; }
 
         internal static void MoveAll()
         {
@@ -106,11 +97,8 @@ namespace UnityEngine.AI
 
 namespace UnityEngine.Video
 {
-    public class VideoClip : Object { }
-
     public class VideoPlayer : Behaviour
     {
-        public VideoClip clip;
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
         public void Play() { isPlaying = true; isPaused = false; }

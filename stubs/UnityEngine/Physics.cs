@@ -38,17 +38,6 @@ namespace UnityEngine
     }
 
     public class BoxCollider : Collider { }
-    public class SphereCollider : Collider { public float radius = 0.5f; }
-    public class CapsuleCollider : Collider { public float radius = 0.5f; public float height = 2f; }
-    public class MeshCollider : Collider { }
-    public class CharacterController : Collider { public bool isGrounded = true; }
-
-    public class Rigidbody : Component
-    {
-        public bool isKinematic;
-        public bool useGravity = true;
-        public Vector3 velocity;
-    }
 
     public struct RaycastHit
     {
@@ -61,7 +50,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~4;
-        public const int AllLayers = ~0;
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
         {
@@ -170,8 +158,6 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         public float aspect = 16f / 9f;
-        public Color backgroundColor;
-        public int cullingMask = -1;
 
         public static Camera main
         {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
-using System.Text.Json.Nodes;
 
 namespace UnityEngine
 {
@@ -16,7 +15,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
@@ -43,9 +41,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Engine.Print("[log] " + message); }
         public static void LogWarning(object message) { Engine.Print("[warning] " + message); }
-        public static void LogError(object message) { Engine.Print("[error] " + message); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
     public static class Application
@@ -110,7 +106,6 @@ namespace UnityEngine
     {
         static int level = 2;
         public static int vSyncCount { get; set; } = 1;
-        public static int masterTextureLimit { get; set; }
         public static string[] names { get { return new[] { "Low", "Medium", "High" }; } }
         public static void SetQualityLevel(int index) { level = index; }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
@@ -150,19 +145,9 @@ namespace UnityEngine
 
         static void Set(string key, string v) { Values[key] = v; Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def) { return Values.TryGetValue(key, out string v) ? v : def; }
-        public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-        public static int GetInt(string key, int def = 0) { return Values.TryGetValue(key, out string v) ? int.Parse(v) : def; }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float def = 0)
-        {
-            return Values.TryGetValue(key, out string v) ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : def;
-        }
     }
 
     public static class JsonUtility
@@ -176,15 +161,6 @@ namespace UnityEngine
             return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : plain);
         }
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, plain); }
-        public static void FromJsonOverwrite(string json, object target)
-        {
-            object fresh = JsonSerializer.Deserialize(json, target.GetType(), plain);
-            var given = JsonNode.Parse(json).AsObject();
-            foreach (var f in target.GetType().GetFields())
-            {
-                if (given.ContainsKey(f.Name)) f.SetValue(target, f.GetValue(fresh));
-            }
-        }
     }
 
     public static class Input
@@ -198,17 +174,13 @@ namespace UnityEngine
         public static string inputString { get { return typed; } }
         public static Vector3 mousePosition { get; set; }
         public static bool anyKey { get { return held.Count > 0 || tapped.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
 
         public static bool GetKey(KeyCode k) { return held.Contains(k) || tapped.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return false; }
         public static bool GetKey(string name) { return GetKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true)); }
         public static bool GetKeyDown(string name) { return GetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), name, true)); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
 
         /// <summary>Host: the key goes down for the next frame and comes up after it.</summary>
         public static void Press(KeyCode k) { down.Add(k); tapped.Add(k); }
@@ -217,7 +189,6 @@ namespace UnityEngine
         public static void Release(KeyCode k) { held.Remove(k); }
         /// <summary>Host: the characters typed during the next frame.</summary>
         public static void Type(string text) { typed += text; }
-        public static void SetAxis(string name, float value) { axes[name] = value; }
 
         internal static IEnumerable<KeyCode> PressedThisFrame() { return down.ToList(); }
 
@@ -245,6 +216,5 @@ namespace UnityEngine
         public KeyCode keyCode;
         public bool shift;
         public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-        public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
     }
 }

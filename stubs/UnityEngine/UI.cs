@@ -85,7 +85,6 @@ namespace UnityEngine.UI
     {
         Color col = Color.white;
         public virtual Color color { get { return col; } set { col = value; } }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { col.a = alpha; }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -93,7 +92,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         string value = "";
-        public int fontSize = 14;
         public string text
         {
             get { return value; }
@@ -109,18 +107,11 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public bool IsInteractable() { return interactable; }
         public virtual void Select()
         {
             if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
@@ -200,7 +191,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ClearOptions() { options.Clear(); v = 0; }
         public void AddOptions(List<string> o) { options.AddRange(o.Select(s => new OptionData(s))); }
         public void AddOptions(List<OptionData> o) { options.AddRange(o); }
         public void RefreshShownValue()
@@ -208,7 +198,4 @@ namespace UnityEngine.UI
             if (captionText != null && options.Count > 0) captionText.text = options[v].text;
         }
     }
-
-    public class Canvas : Behaviour { }
-    public class CanvasGroup : Behaviour { public float alpha = 1f; public bool interactable = true; }
 }
