@@ -39,11 +39,5 @@ namespace CI.QuickSave
                 throw new QuickSaveException("Key \"" + key + "\" in root " + root + " is not a " + typeof(T).Name, e);
             }
         }
-
-        // True when key was saved in the root.
-        public bool Exists(string key)
-        {
-            return values.ContainsKey(key);
-        }
     }
 }

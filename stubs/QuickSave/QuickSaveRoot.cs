@@ -10,11 +10,5 @@ namespace CI.QuickSave
         {
             return File.Exists(QuickSaveStore.RootPath(root));
         }
-
-        // Erases the root's file; nothing happens when it does not exist.
-        public static void Delete(string root)
-        {
-            QuickSaveRaw.Delete(root + QuickSaveStore.Extension);
-        }
     }
 }

@@ -1,12 +1,12 @@
 // Stand-in for the Steamworks package: a registered handler for one callback type. Every
-// created callback stays registered (until Dispose or SteamAPI.Shutdown) and receives the
+// created callback stays registered (until SteamAPI.Shutdown) and receives the
 // results SteamAPI.RunCallbacks delivers; one whose target object was destroyed is dropped.
 using System;
 using System.Collections.Generic;
 
 namespace Steamworks
 {
-    public sealed class Callback<T> : IDisposable
+    public sealed class Callback<T>
     {
         private static readonly List<Callback<T>> registered = new List<Callback<T>>();
 
@@ -23,11 +23,6 @@ namespace Steamworks
             registered.Add(callback);
             CallbackDispatcher.Register(typeof(T), Clear);
             return callback;
-        }
-
-        public void Dispose()
-        {
-            registered.Remove(this);
         }
 
         internal static void Dispatch(T result)
