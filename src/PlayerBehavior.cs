@@ -41,8 +41,6 @@ public class PlayerBehavior : MonoBehaviour
     //triggers
     public GameObject[] roomTriggers;
     public bool inPuzzleRoom;
-    bool elevatorCalled;
-    bool elevatorRide;
 
     void Awake()
     {
@@ -150,14 +148,14 @@ public class PlayerBehavior : MonoBehaviour
         {
             MonsterChase.Ins.KillCheck();
         }
-        if (other.name == "ElevatorCall" && !elevatorCalled)
+        if (other.name == "ElevatorCall")
         {
-            elevatorCalled = true;
+            other.enabled = false;
             FinalDoors.Ins.OpenElevator();
         }
-        if (other.name == "ElevatorRide" && !elevatorRide)
+        if (other.name == "ElevatorRide")
         {
-            elevatorRide = true;
+            other.enabled = false;
             FinalDoors.Ins.EndGameJump();
         }
     }

@@ -16,7 +16,7 @@ public static partial class Scenes
     /// <summary>The main level's shared objects and the helpers its builders use.</summary>
     public static class Level
     {
-        public static GameObject Player, Monster;
+        public static GameObject Monster;
         public static ObjectHolder Holder;
 
         /// <summary>A floor marker the player walks to (his centre goes there).</summary>
@@ -130,7 +130,7 @@ public static partial class Scenes
 
     static GameObject MainPlayer(out Camera cam, out PlayerBehavior pb)
     {
-        GameObject player = Level.Player = Build.Obj("Player", null, 0, 1, 0);
+        GameObject player = Build.Obj("Player", null, 0, 1, 0);
         player.tag = "Player";
         player.AddComponent<BoxCollider>().size = new Vector3(0.6f, 2f, 0.6f);
         player.AddComponent<FirstPersonController>();

@@ -26,7 +26,7 @@ public static partial class Scenes
 
     static void Title()
     {
-        PostCamera("Main Camera", null, true, ProfileMenu);
+        Camera mainCam = PostCamera("Main Camera", null, true, ProfileMenu);
         Camera renderCam = PostCamera("RenderCamera", null, false, ProfileMenu);
         Build.Add<EventSystem>("EventSystem");
         Managers();
@@ -67,7 +67,7 @@ public static partial class Scenes
         Build.Button("Cancel", panel.transform, newGame.CancelPanel);
 
         Transform o = optionsCanvas.transform;
-        OptionsControls(options, o, Camera(menu));
+        OptionsControls(options, o, mainCam);
         options.renderCam = renderCam;
         options.tutorial = Build.Button("ResetTutorial", o);
 
@@ -84,17 +84,6 @@ public static partial class Scenes
         }
         Build.Set(keys, "buttonText", texts[..7]);
         Build.Set(keys, "joyText", new[] { texts[7] });
-    }
-
-    static Camera Camera(GameObject menu) { return UnityEngine.Camera.main ?? Find<Camera>("Main Camera"); }
-
-    static T Find<T>(string name) where T : Component
-    {
-        foreach (GameObject g in Engine.SceneObjects())
-        {
-            if (g.name == name && g.GetComponent<T>() != null) return g.GetComponent<T>();
-        }
-        return null;
     }
 
     static Slider Slider(string name, Transform parent, float min, float max)

@@ -3,9 +3,7 @@ namespace Steamworks
 {
     public enum EResult
     {
-        k_EResultNone = 0,
         k_EResultOK = 1,
-        k_EResultFail,
         k_EResultInvalidParam
     }
 
@@ -17,16 +15,6 @@ namespace Steamworks
         {
             m_AppId = value;
         }
-
-        public static explicit operator uint(AppId_t id)
-        {
-            return id.m_AppId;
-        }
-
-        public override string ToString()
-        {
-            return m_AppId.ToString();
-        }
     }
 
     // Here the game id is the app id itself.
@@ -37,11 +25,6 @@ namespace Steamworks
         public CGameID(AppId_t appId)
         {
             m_GameID = appId.m_AppId;
-        }
-
-        public CGameID(ulong gameId)
-        {
-            m_GameID = gameId;
         }
 
         public static explicit operator ulong(CGameID id)

@@ -38,7 +38,6 @@ namespace UnityEngine
                 return Time.unscaledTime - startedAt < clip.length;
             }
         }
-        public float time { get { return playing ? Time.unscaledTime - startedAt : 0f; } set { startedAt = Time.unscaledTime - value; } }
 
         public void Play()
         {
@@ -46,11 +45,6 @@ namespace UnityEngine
             paused = false;
             startedAt = Time.unscaledTime;
             Engine.Print("[sound] " + name + ": " + (clip != null ? clip.name : "(no clip)") + (loop ? " (loop)" : ""));
-        }
-        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-        public void PlayOneShot(AudioClip c, float volumeScale)
-        {
-            Engine.Print("[sound] " + name + ": " + (c != null ? c.name : "(no clip)") + " (one shot)");
         }
         public void Stop()
         {

@@ -46,15 +46,6 @@ namespace UnityEngine
         {
             return (T)Engine.Instantiate(original, parent, position, rotation);
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
-        }
     }
 
     public sealed class GameObject : Object
@@ -62,17 +53,14 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
         internal Scene sceneRef;
-        internal bool awakened;
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             sceneRef = Engine.PlaceNewObject(this);
             AddComponentInternal(typeof(Transform));
-            foreach (Type t in types) AddComponent(t);
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
@@ -117,13 +105,9 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(Type t) { return components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed); }
+        public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => !((Component)(object)c).destroyed); }
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
@@ -134,7 +118,7 @@ namespace UnityEngine
             if (name.Contains("/"))
             {
                 string[] parts = name.Trim('/').Split('/');
-                foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
+                foreach (GameObject root in Engine.SceneObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
                 {
                     Transform t = root.transform.Find(string.Join("/", parts.Skip(1)));
                     if (parts.Length == 1) t = root.transform;
@@ -142,12 +126,11 @@ namespace UnityEngine
                 }
                 return null;
             }
-            return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
+        public static GameObject FindWithTag(string tag)
         {
-            return Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+            return Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
 
         internal void MarkDontDestroy()
@@ -166,15 +149,9 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public bool CompareTag(string t) { return owner.tag == t; }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return owner.GetComponent(t); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -198,23 +175,16 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+            var m = Engine.FindMethod(GetType(), methodName, 0);
             if (m == null) throw new ArgumentException("Coroutine '" + methodName + "' couldn't be started");
-            var routine = (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null);
-            return Engine.StartCoroutine(this, routine, methodName);
+            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -224,7 +194,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waiting;

@@ -73,8 +73,8 @@ namespace UnityEngine
             finally { prefabMode = was; }
         }
 
-        internal static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.destroyed && g.scene.IsValid()).ToList(); }
-        public static IEnumerable<GameObject> SceneObjects() { return AllObjects(); }
+        /// <summary>Every object of the loaded scenes (and those kept across loads), prefabs left out.</summary>
+        public static List<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && g.scene.IsValid()).ToList(); }
 
         static SceneEntry Find(string name, int index)
         {
@@ -128,7 +128,6 @@ namespace UnityEngine
 
         static void AwakeObject(GameObject go)
         {
-            go.awakened = true;
             foreach (Component c in go.components.ToList()) AwakeComponent(c);
         }
 
@@ -245,13 +244,7 @@ namespace UnityEngine
         /// <summary>Sends a message to every active behaviour (e.g. OnApplicationFocus).</summary>
         public static void BroadcastAll(string name, object arg)
         {
-            foreach (GameObject go in objects.Where(g => !g.destroyed && g.scene.IsValid() && g.activeInHierarchy).ToList())
-            {
-                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().Where(m => m.enabledFlag).ToList())
-                {
-                    Call(mb, name, arg);
-                }
-            }
+            foreach (GameObject go in SceneObjects().Where(g => g.activeInHierarchy)) SendMessage(go, name, arg, true);
         }
 
         // ---- the frame ----
@@ -261,7 +254,7 @@ namespace UnityEngine
         {
             Time.BeginFrame(dt);
             DeliverKeyEvents();
-            Broadcast("Start", mb => { if (mb.started) return false; mb.started = true; return true; });
+            Broadcast("Start", mb => mb.started = true);
 
             fixedAccumulator += Time.deltaTime;
             float frameDelta = Time.deltaTime;
@@ -316,7 +309,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
-            var co = new Coroutine { owner = owner, root = routine, methodName = name };
+            var co = new Coroutine { owner = owner, methodName = name };
             if (routine == null) return co;
             if (!owner.gameObject.activeInHierarchy || owner.destroyed)
             {
@@ -402,14 +395,6 @@ namespace UnityEngine
         {
             invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + time, rate = rate });
         }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == (object)owner && i.method == method);
-        }
 
         static void RunInvokes()
         {
@@ -477,7 +462,7 @@ namespace UnityEngine
                 if (active && mb.enabledFlag) Call(mb, "OnDisable");
                 Call(mb, "OnDestroy");
                 StopCoroutines(mb, co => true);
-                CancelInvoke(mb, null);
+                invokes.RemoveAll(i => i.owner == (object)mb);
             }
             c.destroyed = true;
             if (c is Collider col) colliders.Remove(col);

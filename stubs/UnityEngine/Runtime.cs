@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
@@ -22,7 +21,6 @@ namespace UnityEngine
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
@@ -30,7 +28,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
+            deltaTime = time = unscaledTime = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;
@@ -106,9 +104,7 @@ namespace UnityEngine
     {
         static int level = 2;
         public static int vSyncCount { get; set; } = 1;
-        public static string[] names { get { return new[] { "Low", "Medium", "High" }; } }
         public static void SetQualityLevel(int index) { level = index; }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
         public static int GetQualityLevel() { return level; }
     }
 
@@ -177,8 +173,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode k) { return held.Contains(k) || tapped.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-        public static bool GetKey(string name) { return GetKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), name, true)); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
 
