@@ -55,6 +55,7 @@ public class EndMonitors : MonoBehaviour
         }
         else
         {
+            hours = "0";
             minutes = holdMinutes.ToString();
         }
 

@@ -105,8 +105,8 @@ public class InteractController : MonoBehaviour
             PlayerBehavior.Ins.ResetCounter();
             objectTrans.GetComponent<AudioSource>().Play();
             scanMat.SetTexture("_EmissionMap", scanComplete);
-            SaveGame.Ins.SaveData();
             DataManager.Ins.bioReads += 1;
+            SaveGame.Ins.SaveData();
             StartCoroutine("TimerReset");
         }
 

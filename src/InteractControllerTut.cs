@@ -143,6 +143,8 @@ public class InteractControllerTut : MonoBehaviour
     public void levelJump()
     {
         Time.timeScale = 1;
+        AudioListener.pause = false;
+        DataManager.Ins.noCrouch = false;
         StaticDataManager.Ins.tutorialComplete = true;
         TutorialManager.Ins.LevelJump();
     }

@@ -67,7 +67,7 @@ public class EndTests : Play
         string monitors = ToTheMonitors();
         Assert.Equal(1.5f, Obj("EndDoor").transform.position.y, 2);
         Assert.Null(Obj("PuzzleRoom"));
-        Assert.Contains("[text] Time: :10", monitors);
+        Assert.Contains("[text] Time: 0:10", monitors);
         Assert.Contains("[text] Seen: 0", monitors);
         float runTime = DataManager.Ins.runTime;
 

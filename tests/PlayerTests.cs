@@ -16,7 +16,7 @@ public class PlayerTests : MainPlay
         string reset = At("HealthSpot", "HealthCheck");
         Assert.Contains("[sound stop] Audio0: eventClips[6]", reset);
         Assert.InRange(PlayerBehavior.Ins.timerValue, 599f, 600f);
-        Assert.Equal(1, DataManager.Ins.bioReads);
+        Assert.Equal(2, DataManager.Ins.bioReads);
         Assert.True(Obj("SavedText").activeSelf);
         Do("wait 1.5");
         Assert.False(Obj("SavedText").activeSelf);
@@ -74,10 +74,14 @@ public class PlayerTests : MainPlay
     public void TheElevatorOpensThenTakesThePlayerToTheEnd()
     {
         NewGame();
+        At("HealthSpot", "HealthCheck");
+        Do("wait 2");
+        At("HealthSpot", "HealthCheck");
         Assert.Contains("[anim] ElevatorDoor: Open", Do("walk ElevatorCall"));
         string ride = Do("walk ElevatorRide", "wait 1.5");
         Assert.Contains("[scene] LoadEnd", ride);
         Assert.Contains("[scene] end", ride);
+        Assert.Contains("[text] BioReads: 2", Do("walk TimeUpdate"));
     }
 
     /// <summary>The monster out (door puzzle done) with a known patrol, the player in the closet on its floor.</summary>

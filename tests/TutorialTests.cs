@@ -170,12 +170,15 @@ public class TutorialTests : Play
     public void SkipTutorialButtonInThePauseMenuJumpsToTheMainLevel()
     {
         Do(NewGame);
-        Do("press Space", "wait 7", "press Escape");
+        Do("wait 2", "press Escape");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Obj("PauseMenu").activeSelf);
         Assert.Contains("[scene] LoadMain", Do("button SkipTutorial"));
         Assert.True(StaticDataManager.Ins.tutorialComplete);
         Assert.Contains("[scene] main", Do("wait 1.5"));
+        Assert.False(AudioListener.pause);
+        Do("press LeftControl");
+        Assert.True(DataManager.Ins.playerCrouch);
     }
 
     [Fact]
