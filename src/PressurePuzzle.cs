@@ -1,7 +1,8 @@
 /*
  * The pressure valves: each of the four handle boxes turns its valve once; with all four turned
  * the pressure is up and the gauge light shows it. Each of the three switches turns a step of
- * 360 / switchSteps degrees; with the pressure up, the switches at solution open the door.
+ * 360 / switchSteps degrees; with the pressure up, the door opens once each switch stands one step
+ * from its start (a switch turned past it goes round again).
  * LoadValveData and LoadData put the scene in a saved state without sounds or new flags.
  */
 using DG.Tweening;
@@ -16,7 +17,7 @@ public class PressurePuzzle : MonoBehaviour
     public Color pressureUpColor = Color.green;
     public GameObject door;
     public int switchSteps = 4;
-    public int[] solution = { 1, 3, 2 };
+    public int[] solution = { 1, 1, 1 };
     public float turnTime = 0.5f;
     int[] switchPos = new int[3];
     bool pressureUp;

@@ -1,7 +1,7 @@
 /*
  * Room 3 (Wilrem): the core's pieces (coreRotate's children) slide along their local x between the
- * left and right detectors and turn about it; the core turns while _rotateCore is on. When every
- * piece's centre sits in its taker the room is cleaned up.
+ * left and right detectors and turn about it, carrying their box round the core; the core turns while
+ * _rotateCore is on. When every piece's box centre sits in its taker the room is cleaned up.
  */
 using UnityEngine;
 
@@ -39,7 +39,7 @@ public class Puzzle3Master : MonoBehaviour
         }
         for (int i = 0; i < Takers.Length; i++)
         {
-            if (solved || !Takers[i].GetComponent<Collider>().bounds.Contains(coreRotate.GetChild(i).position))
+            if (solved || !Takers[i].GetComponent<Collider>().bounds.Contains(coreRotate.GetChild(i).GetComponent<Collider>().bounds.center))
             {
                 return;
             }

@@ -157,8 +157,10 @@ public class MainLevelTests : MainPlay
         NewGame();
         string heard = Do("walk KeypadSpot", "wait 19");
         string[] code = Regex.Matches(heard, @"Audio5: numberStation\[([1-9])\]").Select(m => m.Groups[1].Value).Take(4).ToArray();
+        Assert.Contains("text \"1\"", Show("KeypadDigit4"));
+        // the short digit first, so the door cannot open before the last click whatever the code
         string near = "";
-        for (int b = 0; b < 4; b++)
+        for (int b = 3; b >= 0; b--)
         {
             int clicks = (int.Parse(code[b]) + 7) % 9 + 1 - (b == 3 ? 1 : 0);
             near += At("KeypadSpot", Enumerable.Repeat("FLbutton" + (b + 1), b == 3 ? clicks : clicks % 9).ToArray());

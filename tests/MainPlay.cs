@@ -18,9 +18,12 @@ public abstract class MainPlay : Play
     }
 
     /// <summary>Walks to the spot and clicks each name in turn, waiting out the half-second lockout.</summary>
-    protected string At(string spot, params string[] names)
+    protected string At(string spot, params string[] names) { return At(0.6f, spot, names); }
+
+    /// <summary>Walks to the spot and clicks each name in turn, waiting the seconds after each.</summary>
+    protected string At(float wait, string spot, params string[] names)
     {
-        return Do(new[] { "walk " + spot }.Concat(names.SelectMany(n => new[] { "click " + n, "wait 0.6" })).ToArray());
+        return Do(new[] { "walk " + spot }.Concat(names.SelectMany(n => new[] { "click " + n, "wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture) })).ToArray());
     }
 
     protected string DoorPuzzle() { return At("DoorPuzzleSpot", "DoorButton0", "DoorButton1", "DoorButton2", "DoorButton3", "DoorButton4", "DoorButton5"); }

@@ -133,8 +133,11 @@ public class PlayerTests : MainPlay
         Assert.Equal(1, DataManager.Ins.seen);
         Do("walk PlayerStart", "wait 9");
         Assert.True(MonsterChase.Ins.chaseOn);
-        Do("wait 1.5");
+        string giveUp = Do("wait 1.5");
         Assert.False(MonsterChase.Ins.chaseOn);
+        Assert.Contains("[anim] MonsterModel: trigger Walk", giveUp + Do("wait 3"));
+        Vector3 m = Obj("Monster").transform.position;
+        Assert.True(new Vector3(m.x, 0, m.z).magnitude > 5);
 
         Do("walk LowerFloorSpot");
         WaitFor(() => DataManager.Ins.dying, 20);

@@ -191,11 +191,12 @@ public class TutorialTests : Play
     }
 
     [Fact]
-    public void OneESwitchClickedTwiceLeavesTheCircleDoorShut()
+    public void OneESwitchClickedTwiceLeavesTheCircleDoorShutBeforeTheTurboButton()
     {
         ToPuzzleRoom();
         Do(new[] { "walk MediumSpot" }.Concat(Clicks("EGswitch1/TS_TUT_EGswitch", "EGswitch1/TS_TUT_EGswitch")).Append("wait 1").ToArray());
         Assert.Equal(0f, Obj("CircleDoor").transform.eulerAngles.y, 1);
+        Assert.DoesNotContain("TS_TURBOBUTTON", Do(new[] { "walk SecretSpot" }.Concat(Clicks("TurboButton")).ToArray()));
         Do(new[] { "walk HardSpot" }.Concat(Clicks("EGswitch2/TS_TUT_EGswitch")).Append("wait 1").ToArray());
         Assert.Equal(90f, Obj("CircleDoor").transform.eulerAngles.y, 1);
     }

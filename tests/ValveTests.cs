@@ -7,7 +7,7 @@ using Xunit;
 
 public class ValveTests : MainPlay
 {
-    static readonly string[] Solution = { "SwitchLeft", "SwitchMid", "SwitchMid", "SwitchMid", "SwitchRight", "SwitchRight" };
+    static readonly string[] Solution = { "SwitchLeft", "SwitchMid", "SwitchRight" };
 
     static float Turn(string name) { return Obj(name).transform.localEulerAngles.z; }
 
@@ -50,7 +50,7 @@ public class ValveTests : MainPlay
         Assert.Equal(Color.red, Gauge());
         Assert.DoesNotContain("PressureDoor", At("ValveSpot", Solution));
         Do("wait 1");
-        Assert.Equal(270f, Turn("SwitchMid"), 1);
+        Assert.Equal(90f, Turn("SwitchMid"), 1);
         Assert.False(DataManager.Ins.pressureSolved);
 
         At("ValveSpot", "HandleBox1", "HandleBox2", "HandleBox4");

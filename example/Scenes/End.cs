@@ -38,7 +38,9 @@ public static partial class Scenes
         handler.videos = new VideoPlayer[0];
         handler.optionsPanel = Build.Obj("PausePanel", ui.transform);
         handler.optionsPanel.SetActive(false);
-        handler.saved = Build.Text("Saved", ui.transform).gameObject;
+        Text saved = Build.Text("Saved", ui.transform);
+        saved.text = "Saved";
+        handler.saved = saved.gameObject;
         handler.saved.SetActive(false);
         handler.resumeGame = Build.Button("Resume", handler.optionsPanel.transform, handler.LoadOptionsPanel);
         handler.menuButton = Build.Button("Menu", handler.optionsPanel.transform, handler.ToMainMenu);

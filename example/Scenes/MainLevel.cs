@@ -1,9 +1,9 @@
 // The main level (build index 3), built as its scene file would be. The floor is flat at y 0; the
 // player stands with his centre at y 1 and his eyes at y 1.6. Things to click sit on layer 8 with a
 // box collider, in a row about 1.5 m ahead (+z) of a floor marker, a "spot": `walk SPOT`, then
-// `click NAME`. The monster's floor lies 20 m lower, so it sees the player only when he goes down
-// (LowerFloorSpot). Rooms 1, 3, 4, the valves and the player's behaviour are left to their own
-// builders (Room1, Room3, Room4, Valves in MainRooms.cs).
+// `click NAME`. The monster's floor lies 20 m lower, under a solid slab, so it sees the player only
+// when he goes down (LowerFloorSpot). Rooms 1, 3, 4 and the valves have their own builders (Room1,
+// Room3, Room4, Valves in MainRooms.cs).
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
@@ -108,7 +108,7 @@ public static partial class Scenes
         master.doorPuzzlelockLED = Level.Lamp("MasterLED", "doorPuzzlelockLED");
         DoorPuzzle(master);
         Room2();
-        MainRoomStubs();
+        MainRooms();
         pb.roomTriggers = new[] { holder.AccessObjects[12], holder.AccessObjects[13], holder.AccessObjects[14], holder.AccessObjects[15] };
         FlashlightAndCard(master, ui);
         EndArea();
@@ -141,7 +141,9 @@ public static partial class Scenes
         cam = PostCamera("Main Camera", player.transform, true, ProfileGame);
         cam.transform.localPosition = new Vector3(0, 0.6f, 0);
         GameObject light = Build.Obj("PlayerFlashlight", cam.transform);
-        light.AddComponent<Light>().enabled = false;
+        Light l = light.AddComponent<Light>();
+        l.enabled = false;
+        l.color = new Color(0.7058f, 0.9269f, 1);
         pb.flashLight = light;
         pb.proximityAlarm = Build.Source("ProximityAlarm", player.transform, "proximityAlarm");
         pb.monsterSpawns = new[] { Build.Obj("MonsterSpawn1", null, -8, -19.9f, 8), Build.Obj("MonsterSpawn2", null, 8, -19.9f, 8), Build.Obj("MonsterSpawn3", null, 0, -19.9f, -8) };
@@ -189,6 +191,7 @@ public static partial class Scenes
         chase.miniNodeQ3 = Nodes("Q3Node", 15, 5, 5, 15);
         chase.miniNodeQ4 = Nodes("Q4Node", -15, 5, -5, 15);
         Level.Spot("LowerFloorSpot", 0, 25, -18.9f);
+        Level.Block("FloorSlab", 40, -10, 30, 1).transform.localScale = new Vector3(300, 1, 300);
         Level.Off(m);
 
         CamManager cm = Build.Add<CamManager>("CamManager");
@@ -339,6 +342,7 @@ public static partial class Scenes
         f.screenText2 = Build.Text("KeypadDigit2", f.transform);
         f.screenText3 = Build.Text("KeypadDigit3", f.transform);
         f.screenText4 = Build.Text("KeypadDigit4", f.transform);
+        f.screenText1.text = f.screenText2.text = f.screenText3.text = f.screenText4.text = "1";
         f.door = Level.Anim("FlashlightDoor", 0, 1.5f, 23);
         f.monster = Level.Monster;
         f.videoPlayer = Level.Off(Build.Obj("TVVideo", f.transform));

@@ -1,11 +1,11 @@
-// The main level's rooms 1 (Shurin), 3 (Wilrem), 4 (Ark) and the pressure valves. Their frames
-// (RoomFrame: spot, trigger, E button, exit door buttons, exit) are built here; each room's builder
-// fills in its pieces. Until then they hold the bare components their callers reach.
+// The main level's rooms 1 (Shurin), 3 (Wilrem), 4 (Ark) and the pressure valves. Each room gets its
+// frame (RoomFrame: spot, trigger, E button, exit door buttons, exit), then its builder below lays out
+// its pieces.
 using UnityEngine;
 
 public static partial class Scenes
 {
-    static void MainRoomStubs()
+    static void MainRooms()
     {
         Transform s1 = RoomFrame(1, out GameObject t1, out GameObject e1);
         Room1(s1, t1, e1);
@@ -49,10 +49,12 @@ public static partial class Scenes
     }
 
     // Room 3: core pieces (Puzzle3Master, PuzzleRoom3Controller). The core lies left of the spot, its
-    // axis (local x) along the room (+z); pieces 1-3 sit on its side facing the spot (60 degrees below,
-    // level, 60 degrees above), each with its movers along it (MoverButtonL, Down, Up, R), at x 2, -2
-    // and 0 between the end plates (the detectors) at -2.7 and 2.7. The takers lie on the far side:
-    // the core turned half a turn with the pieces at x -2, 0 and 2 puts every piece in its taker.
+    // axis (local x) along the room (+z). Each piece stands on the axis with its box out at the radius,
+    // so a turn carries the box round the core; its movers (MoverButtonL, Down, Up, R) lie along the box.
+    // Pieces 1-3 start at x 2, -2 and 0 between the end plates (the detectors) at -2.7 and 2.7, their
+    // boxes on the side facing the spot at 60 degrees below, level and level. The takers lie on the far
+    // side at 60 degrees below, level and 60 degrees above, turned half a turn: with the pieces at x -2,
+    // 0 and 2 and piece 3 turned up once, the core turned half a turn puts every box in its taker.
     // RotateWhole stands right of the spot on CoreLever (its animator).
     static void Room3(Transform spot, GameObject trigger, GameObject ebutton)
     {
@@ -63,16 +65,15 @@ public static partial class Scenes
         c.p3Trigger = trigger;
         c.Ebutton = ebutton;
         c.coreRotate = m.coreRotate = Build.Obj("CoreRotate", r.transform).transform;
-        float[] angle = { -60, 0, 60 }, start = { 2, -2, 0 }, goal = { -2, 0, 2 };
+        float[] angle = { -60, 0, 60 }, start = { 2, -2, 0 }, goal = { -2, 0, 2 }, turned = { -60, 0, 0 };
         string[] movers = { "MoverButtonL", "MoverButtonDown", "MoverButtonUp", "MoverButtonR" };
         m.Takers = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            GameObject p = Room3Part("Piece" + (i + 1), m.coreRotate, start[i], angle[i], 0.5f, false, new Vector3(1.2f, 0.3f, 0.3f));
-            p.transform.localRotation = Quaternion.Euler(angle[i], 0, 0);
+            GameObject p = Room3Part("Piece" + (i + 1), m.coreRotate, start[i], turned[i], 0.5f, false, new Vector3(1.2f, 0.3f, 0.3f));
             for (int k = 0; k < 4; k++)
             {
-                GameObject b = Build.Obj(movers[k], p.transform, -0.45f + 0.3f * k, 0, -0.2f);
+                GameObject b = Build.Obj(movers[k], p.transform, -0.45f + 0.3f * k, 0, -0.7f);
                 b.tag = "InteractSwitch";
                 b.layer = 8;
                 Build.Box<BoxCollider>(b, false, 0.1f);
@@ -85,12 +86,14 @@ public static partial class Scenes
         Level.Hit("RotateWhole", spot, 0.4f, 1.5f, "InteractSwitch").transform.SetParent(lever.transform, true);
     }
 
-    /// <summary>A part of room 3 at x along the core's axis, radius out from it at the angle (0 faces the spot), with its box.</summary>
+    /// <summary>A part of room 3 at x on the core's axis, turned by the angle (0 faces the spot), its box radius out from the axis.</summary>
     static GameObject Room3Part(string name, Transform parent, float x, float angle, float radius, bool trigger, Vector3 size)
     {
-        float a = angle * Mathf.Deg2Rad;
-        GameObject go = Build.Obj(name, parent, x, radius * Mathf.Sin(a), -radius * Mathf.Cos(a));
-        Build.Box<BoxCollider>(go, trigger).size = size;
+        GameObject go = Build.Obj(name, parent, x);
+        go.transform.localRotation = Quaternion.Euler(angle, 0, 0);
+        BoxCollider box = Build.Box<BoxCollider>(go, trigger);
+        box.size = size;
+        box.center = new Vector3(0, 0, -radius);
         return go;
     }
 

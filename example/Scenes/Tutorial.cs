@@ -211,7 +211,10 @@ public static partial class Scenes
         }
         pm.puzzleE = eSwitches;
         pm.eeSwitch = eSwitches;
-        pm.circleDoor = Solid("CircleDoor", null, -6, 1.2f, 12, 0.1f, 1, 1);
+        // The door turns on its hinge edge at z 11.5; shut, it stands (on the interact layer) between the spot and the button.
+        pm.circleDoor = Solid("CircleDoor", null, -6, 1.2f, 11.5f, 0.1f, 1, 1);
+        pm.circleDoor.GetComponent<BoxCollider>().center = new Vector3(0, 0, 0.5f);
+        pm.circleDoor.layer = interact;
         Build.Obj("SecretSpot", null, -5, 1, 12);
         GameObject housing = Build.Obj("TurboButtonHousing", null, -6.4f, 1.2f, 12);
         housing.AddComponent<Animator>();
