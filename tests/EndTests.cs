@@ -1,5 +1,5 @@
-// Jobs 43, 44, 45 and 4 for scene 4: the end puzzle, the end sequence, the credits it leads to,
-// and a save made in the end loaded from the title.
+// Jobs 43, 44, 45, 41 and 4 for scene 4: the end puzzle, the end sequence, the credits it leads to,
+// the ambient event sound, and a save made in the end loaded from the title.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,9 +12,9 @@ public class EndTests : Play
     static readonly string[] Solve = { "A1/Right", "A2/Center", "A3/Right", "A3/Right", "B1/Center", "B1/Left", "B2/Left", "B3/Center", "B3/Right", "B3/Right" };
 
     /// <summary>
-    /// The way in: the main level is built elsewhere, so the title's Load opens the end from a save
-    /// whose scene is 4, written here as the end's pause menu writes it, and a new run (the title's
-    /// commands typed before Load). Stops in the puzzle room.
+    /// The way in, shorter than the main level's elevator (played in PlayerTests): the title's Load
+    /// opens the end from a save whose scene is 4, written here as the end's pause menu writes it, and
+    /// a new run (the title's commands typed before Load). Stops in the puzzle room.
     /// </summary>
     void EnterEnd(int seen, int recharges, float runTime, params string[] onTitle)
     {
@@ -126,6 +126,14 @@ public class EndTests : Play
         Assert.Equal(1, DataManager.Ins.recharges);
         Assert.True(DataManager.Ins.runTime > 3700);
         Assert.Contains("[text] CC: Testing successful.", Do("wait 3.5", "walk PuzzleRoom") + Press(Solve) + Do("wait 1"));
+    }
+
+    [Fact]
+    public void AnEventSoundPlaysOnSourceZeroBetweenFiveAndFifteenMinutesOfPlay()
+    {
+        EnterEnd(0, 0, 0);
+        Assert.DoesNotContain("Audio0: eventClips", Do("wait 295"));
+        Assert.Contains("[sound] Audio0: eventClips[", Do("wait 602"));
     }
 
     [Fact]

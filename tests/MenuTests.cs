@@ -75,6 +75,10 @@ public class MenuTests : Play
         MakeSave(2);
         Assert.True(Get<Button>("Load").interactable);
         Assert.DoesNotContain("[scene]", Do("button Load"));
+        // a save of the end erased while the title is open: Load finds no root and does nothing
+        MakeSave(4);
+        File.Delete(SaveFile);
+        Assert.DoesNotContain("[scene]", Do("button Load"));
     }
 
     [Fact]

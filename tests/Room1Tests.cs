@@ -2,22 +2,20 @@
 // it, and left by a chosen exit door; a block that cannot move stays. Job 4 for room 1: a save after
 // solving keeps the room solved and its exit open.
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class Room1Tests : Play
+public class Room1Tests : MainPlay
 {
-    const string Settings = "{\"hasRun\":true,\"resolutionIndex\":2,\"qualitySettings\":3,\"shaderSettings\":2,\"volumeSetting\":1,\"mSens\":2,\"tutorialCoplete\":true}";
     const string Solved = "123405678";
 
     /// <summary>A new game, the door puzzle, room 1 chosen and entered, the player before the wall of blocks.</summary>
     void Enter()
     {
-        File.WriteAllText(Path.Combine(DataPath, "GameSettings.json"), Settings);
-        Do("press Escape", "wait 1.5", "button NewGame", "wait 1.5", "walk DoorPuzzleSpot");
-        for (int i = 0; i < 6; i++) Do("click DoorButton" + i, "wait 0.6");
-        Do("click PuzzleDoor0", "wait 0.6", "walk Room1Spot", "walk Room1BlockSpot", "wait 0.5");
+        NewGame();
+        DoorPuzzle();
+        At("DoorPuzzleSpot", "PuzzleDoor0");
+        Do("walk Room1Spot", "walk Room1BlockSpot", "wait 0.5");
     }
 
     /// <summary>The wall as seen: the block in each cell, row by row from the top left, 0 where it is free.</summary>
@@ -79,11 +77,10 @@ public class Room1Tests : Play
         Assert.Null(Obj("Room1Trigger"));
         Assert.Equal(2, Obj("Block1(Clone)").layer);
         Assert.DoesNotContain("generic[1]", Do("click Block1(Clone)", "wait 0.6"));
-        Assert.Contains("[anim] Room1Door2: Open", Do("walk Room1Spot", "click P1DoorButton2", "wait 0.6"));
-        Assert.DoesNotContain("Room1Door1", Do("click P1DoorButton1", "wait 0.6"));
+        Assert.Contains("[anim] Room1Door2: Open", At("Room1Spot", "P1DoorButton2"));
+        Assert.DoesNotContain("Room1Door1", At("Room1Spot", "P1DoorButton1"));
 
-        Do("walk HealthSpot", "click HealthCheck", "wait 0.6");
-        string load = Do("press Escape", "button Menu", "wait 1", "button Load", "wait 1.5", "wait 1");
+        string load = SaveAndLoad() + Do("wait 1");
         Assert.Contains("[anim] Room1Door2: Open", load);
         Assert.DoesNotContain("puzzleRooms[8]", load);
         Assert.True(DataManager.Ins.PuzzleRoom1Complete && Obj("Room1Exit").activeSelf);
