@@ -15,8 +15,8 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T pNewValue);
 
     public enum Ease { Linear, OutQuad, InOutQuad, OutCubic, OutBounce }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
+    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum AxisConstraint { None = 0, Y = 4 }
 
     public abstract class Tween
     {
@@ -168,7 +168,6 @@ namespace DG.Tweening
                 {
                     Quaternion q = mode == RotateMode.LocalAxisAdd
                         ? start * Quaternion.Euler(end * k)
-                        : mode == RotateMode.WorldAxisAdd ? Quaternion.Euler(end * k) * start
                         : Quaternion.Euler(Vector3.LerpUnclamped(fromE, toE, k));
                     if (local) tr.localRotation = q; else tr.rotation = q;
                 };

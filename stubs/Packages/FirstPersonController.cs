@@ -9,13 +9,8 @@ namespace UnityStandardAssets.Characters.FirstPerson
     {
         public float XSensitivity = 2f;
         public float YSensitivity = 2f;
-        public Transform character, camera;
 
-        public void Init(Transform character, Transform camera)
-        {
-            this.character = character;
-            this.camera = camera;
-        }
+        public void Init(Transform character, Transform camera) { }
     }
 
     public class FirstPersonController : MonoBehaviour

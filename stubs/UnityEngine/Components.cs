@@ -10,7 +10,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length = 1f;
-        public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
     }
 
@@ -64,9 +63,7 @@ namespace UnityEngine
 
         void Show(string what) { Engine.Print("[anim] " + name + ": " + what); }
 
-        public void Play(string stateName) { Play(stateName, -1); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime)
+        public void Play(string stateName)
         {
             state = stateName;
             Show(stateName);
@@ -86,7 +83,6 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public float intensity = 1f;
-        public float range = 10f;
     }
 
     public class Texture : Object
@@ -97,12 +93,11 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public int width, height;
+        public int width;
         readonly Color[] pixels;
         public Texture2D(int width, int height)
         {
             this.width = width;
-            this.height = height;
             pixels = new Color[width * height];
         }
         public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
@@ -111,7 +106,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
 
@@ -124,13 +118,9 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Material() { }
         public Material(string name) { this.name = name; }
-        public Material(Material source) { name = source.name; foreach (var p in source.props) props[p.Key] = p.Value; }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string n, Color c) { props[n] = c; }
-        public Color GetColor(string n) { return props.TryGetValue(n, out object v) ? (Color)v : Color.white; }
         public void SetTexture(string n, Texture t) { props[n] = t; }
         public void EnableKeyword(string k) { props["keyword " + k] = true; }
         public string Describe()
@@ -141,10 +131,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material[] sharedMaterials = { new Material("material") };
         public Material material { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
-        public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -152,16 +140,13 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        bool playing;
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; Engine.Print("[particles] " + name + ": play"); }
-        public void Stop() { playing = false; }
+        public void Play() { Engine.Print("[particles] " + name + ": play"); }
     }
 }
 
 namespace UnityEngine
 {
-    public enum AudioReverbPreset { Off, Generic, PaddedCell, Room, Bathroom, Livingroom, Stoneroom, Auditorium, Concerthall, Cave, Arena, Hangar, CarpetedHallway, Hallway, StoneCorridor, Alley, Forest, City, Mountains, Quarry, Plain, ParkingLot, SewerPipe, Underwater, Drugged, Dizzy, Psychotic, User }
+    public enum AudioReverbPreset { Off, Generic, PaddedCell, Concerthall, Hallway, StoneCorridor }
 
     public class AudioReverbZone : Behaviour
     {

@@ -23,13 +23,11 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
         public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && destroyed; }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -38,10 +36,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, parent, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Engine.Instantiate(original, null, position, rotation);
-        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return (T)Engine.Instantiate(original, parent, position, rotation);
@@ -64,7 +58,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         public Scene scene { get { return sceneRef; } }
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
@@ -87,8 +80,6 @@ namespace UnityEngine
             bool now = activeInHierarchy;
             if (was != now) Engine.ActiveChanged(this, now);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type t)
@@ -113,21 +104,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
         public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.Trim('/').Split('/');
-                foreach (GameObject root in Engine.SceneObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
-                {
-                    Transform t = root.transform.Find(string.Join("/", parts.Skip(1)));
-                    if (parts.Length == 1) t = root.transform;
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
-            return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
         public static GameObject FindWithTag(string tag)
         {
             return Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
@@ -146,10 +122,9 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public string tag { get { return owner.tag; } }
         public bool CompareTag(string t) { return owner.tag == t; }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
     }
@@ -211,7 +186,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0.9f; } }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

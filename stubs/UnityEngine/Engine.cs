@@ -98,7 +98,7 @@ namespace UnityEngine
                 DestroyNow(go);
             }
             overlaps.Clear();
-            activeScene = new Scene(sceneHandles++, e.name, e.index);
+            activeScene = new Scene(sceneHandles++);
             Print("[scene] " + e.name);
             int first = objects.Count;
             loading = true;

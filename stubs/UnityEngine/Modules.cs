@@ -1,21 +1,19 @@
 // Stand-in for UnityEngine.SceneManagement, UnityEngine.AI, UnityEngine.Video and
 // UnityEngine.Rendering: scenes load by name or build index at the end of the frame; a NavMeshAgent
 // walks straight to its destination at its speed on its own floor (its height kept) unless stopped; NavMesh.Raycast is blocked by any
-// solid collider between the two points; videos keep their play state.
+// solid collider between the two points; a video player takes Play and Pause and shows nothing.
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         internal int handle;
-        public string name { get; }
-        public int buildIndex { get; }
-        internal Scene(int handle, string name, int buildIndex) { this.handle = handle; this.name = name; this.buildIndex = buildIndex; }
-        internal static readonly Scene DontDestroy = new Scene(-1, "DontDestroyOnLoad", -1);
+        internal Scene(int handle) { this.handle = handle; }
+        internal static readonly Scene DontDestroy = new Scene(-1);
         public bool IsValid() { return handle != 0; }
         public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
         public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
@@ -27,9 +25,7 @@ namespace UnityEngine.SceneManagement
     {
         public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, -1); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName, -1); }
-        public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(null, sceneBuildIndex); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Engine.RequestLoad(null, sceneBuildIndex); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoad(sceneName, -1); }
     }
 }
 
@@ -37,9 +33,6 @@ namespace UnityEngine.AI
 {
     public struct NavMeshHit
     {
-        public Vector3 position;
-        public bool hit;
-        public float distance;
     }
 
     public static class NavMesh
@@ -47,7 +40,7 @@ namespace UnityEngine.AI
         /// <summary>True when a solid collider (not containing either end) lies between the points.</summary>
         public static bool Raycast(Vector3 source, Vector3 target, out NavMeshHit hit, int areaMask)
         {
-            hit = new NavMeshHit { position = target, distance = Vector3.Distance(source, target) };
+            hit = new NavMeshHit();
             Vector3 d = target - source;
             float len = d.magnitude;
             if (len < 1e-5f) return false;
@@ -58,7 +51,6 @@ namespace UnityEngine.AI
                 if (b.Contains(source) || b.Contains(target)) continue;
                 if (Physics.RayBox(source, d / len, b, out float dist) && dist <= len)
                 {
-                    hit = new NavMeshHit { position = source + d / len * dist, hit = true, distance = dist };
                     return true;
                 }
             }
@@ -99,11 +91,8 @@ namespace UnityEngine.Video
 {
     public class VideoPlayer : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
-        public void Play() { isPlaying = true; isPaused = false; }
-        public void Pause() { isPlaying = false; isPaused = true; }
-        public void Stop() { isPlaying = false; isPaused = false; }
+        public void Play() { }
+        public void Pause() { }
     }
 }
 

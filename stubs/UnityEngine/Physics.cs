@@ -42,15 +42,11 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~4;
-
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
         {
             hit = default(RaycastHit);
@@ -65,20 +61,10 @@ namespace UnityEngine
                 {
                     best = d;
                     found = true;
-                    hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hit = new RaycastHit { collider = c };
                 }
             }
             return found;
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
-        {
-            return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
-        {
-            return Raycast(new Ray(origin, direction), out hit, maxDistance, DefaultRaycastLayers);
         }
 
         internal static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float dist)

@@ -71,7 +71,7 @@ namespace UnityEngine
         }
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+    public enum FullScreenMode { ExclusiveFullScreen, Windowed }
 
     public struct Resolution
     {
@@ -108,7 +108,7 @@ namespace UnityEngine
         public static int GetQualityLevel() { return level; }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
@@ -142,7 +142,6 @@ namespace UnityEngine
         static void Set(string key, string v) { Values[key] = v; Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def) { return Values.TryGetValue(key, out string v) ? v : def; }
     }
 
@@ -151,7 +150,6 @@ namespace UnityEngine
         static readonly JsonSerializerOptions plain = new JsonSerializerOptions { IncludeFields = true };
         static readonly JsonSerializerOptions pretty = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
         public static string ToJson(object obj, bool prettyPrint)
         {
             return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : plain);
@@ -201,7 +199,7 @@ namespace UnityEngine
         }
     }
 
-    public enum EventType { MouseDown, MouseUp, KeyDown, KeyUp, Repaint, Layout }
+    public enum EventType { KeyDown, KeyUp, Repaint }
 
     public class Event
     {

@@ -15,8 +15,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (UnityAction c in calls.ToList()) c(); }
     }
 
@@ -24,8 +22,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> c in calls.ToList()) c(arg); }
     }
 }
@@ -54,11 +50,10 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get; set; }
-        public GameObject currentSelectedGameObject { get; private set; }
 
         void OnEnable() { current = this; }
 
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+        public void SetSelectedGameObject(GameObject selected) { }
 
         /// <summary>The objects with a collider under the pointer, seen through the main camera, nearest first.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
@@ -147,7 +142,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged = new SliderEvent();
         public float minValue;
         public float maxValue = 1f;
-        public bool wholeNumbers;
         float v;
         public float value
         {
@@ -155,7 +149,6 @@ namespace UnityEngine.UI
             set
             {
                 float n = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) n = Mathf.Round(n);
                 if (n == v) return;
                 v = n;
                 onValueChanged.Invoke(n);
@@ -168,14 +161,12 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
         public class DropdownEvent : UnityEvent<int> { }
 
         public DropdownEvent onValueChanged = new DropdownEvent();
         public List<OptionData> options = new List<OptionData>();
-        public Text captionText;
         int v;
 
         public int value
@@ -186,16 +177,10 @@ namespace UnityEngine.UI
                 int n = Mathf.Clamp(value, 0, Math.Max(0, options.Count - 1));
                 if (n == v) return;
                 v = n;
-                RefreshShownValue();
                 onValueChanged.Invoke(n);
             }
         }
 
-        public void AddOptions(List<string> o) { options.AddRange(o.Select(s => new OptionData(s))); }
-        public void AddOptions(List<OptionData> o) { options.AddRange(o); }
-        public void RefreshShownValue()
-        {
-            if (captionText != null && options.Count > 0) captionText.text = options[v].text;
-        }
+        public void RefreshShownValue() { }
     }
 }
