@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.PostProcessing;
+using Rewired;
 using System.IO;
 using DG.Tweening;
 
