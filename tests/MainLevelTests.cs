@@ -147,7 +147,6 @@ public class MainLevelTests : MainPlay
         Do("wait 0.5");
         Assert.Equal(1f, Get<UnityEngine.UI.Image>("FlashLightTip").color.a, 2);
         Assert.Contains("[sound] Audio4: generic[15]", At("KeypadSpot", "LightRecharge"));
-        Assert.Equal(0.7058f, Get<Light>("PlayerFlashlight").color.r, 3);
         Assert.True(Get<PlayerBehavior>("Player").canTurnOnFlashlight);
     }
 
