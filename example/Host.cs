@@ -86,6 +86,12 @@ public static class Host
         {
             Engine.Print("[host] " + e.Message);
         }
+        catch (Exception e)
+        {
+            // What the game throws from a UI control's listener is logged, as Unity's event system does.
+            Engine.Errors.Add(e);
+            Engine.Print("[error] " + e.GetType().Name + ": " + e.Message);
+        }
         return !Engine.QuitRequested;
     }
 
@@ -182,7 +188,7 @@ public static class Host
         Transform t = go.transform;
         var s = new System.Text.StringBuilder();
         s.Append("[show] " + go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", layer " + go.layer + ", tag " + go.tag
-            + ", position " + t.position + ", rotation " + t.eulerAngles);
+            + ", position " + t.position + ", rotation " + t.eulerAngles + (t.parent != null ? ", parent " + t.parent.name : ""));
         foreach (Component c in go.GetComponents<Component>())
         {
             switch (c)

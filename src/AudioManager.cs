@@ -48,6 +48,8 @@ public class AudioManager : MonoBehaviour {
 
     IEnumerator RandomSoundCount()
     {
+        // Awake starts this before OnEnable, while isActiveAndEnabled is still false.
+        yield return null;
         while (isActiveAndEnabled)
         {
             // The wait is 300 to 900 seconds, so an event sound plays roughly every 5 to 15

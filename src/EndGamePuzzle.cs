@@ -150,6 +150,7 @@ public class EndGamePuzzle : MonoBehaviour
             }
         }
 
+        StopCoroutine("CheckAnswer");
         StartCoroutine("CheckAnswer");
     }
 

@@ -58,13 +58,13 @@ public class FinalDoors : MonoBehaviour {
 
     private void WheelCheck () {
         // The open test sits inside the loop, so it fires on the eleventh match at n = 10. After a
-        // full match the count stays at 11 and later turns only add to it, so the door cannot open
-        // a second time.
+        // full match the count is never reset, so pDoorOpen keeps the door from opening a second
+        // time.
         for (int n = 0; n < 11; n++) {
             if (wheelVal[n] == DataManager.Ins.endSeq[n]) {
                 wheelCount += 1;
             }
-            if (wheelCount == 11) {
+            if (wheelCount == 11 && !DataManager.Ins.pDoorOpen) {
                 DataManager.Ins.pDoorOpen = true;
                 purgeDoor.GetComponent<Animator> ().Play ("Open");
                 AudioManager.Ins.PlaySound (10, 14, 7);

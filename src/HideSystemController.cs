@@ -45,6 +45,7 @@ public class HideSystemController : MonoBehaviour {
                 break;
         }
         closed = true;
+        open = false;
         yield return new WaitForSeconds (2f);
         door.gameObject.layer = 8;
         coStart = false;
@@ -97,6 +98,7 @@ public class HideSystemController : MonoBehaviour {
                         break;
                 }
                 open = true;
+                closed = false;
                 StartCoroutine ("DoorTimer");
                 coStart = true;
             }

@@ -42,6 +42,7 @@ public class InGameOptionsManager : MonoBehaviour
         savedSettings = new SavedSettings();
         resolutions = Screen.resolutions;
 
+        resolutionDropdown.options.Clear();
         foreach (Resolution resolution in resolutions)
         {
             resolutionDropdown.options.Add(new Dropdown.OptionData(resolution.ToString()));
@@ -113,10 +114,9 @@ public class InGameOptionsManager : MonoBehaviour
             invertX.isOn = StaticDataManager.Ins.xval = savedSettings.xval = false;
             invertY.isOn = StaticDataManager.Ins.yval = savedSettings.yval = false; 
             Resolution currentResolution = Screen.currentResolution;
-            for (int i = 0; i <= resolutionDropdown.options.Count; i++)
+            for (int i = 0; i < resolutions.Length; i++)
             {
-                resolutionDropdown.value = i;
-                if(resolutions[resolutionDropdown.value].width == currentResolution.width && resolutions[resolutionDropdown.value].height == currentResolution.height)
+                if(resolutions[i].width == currentResolution.width && resolutions[i].height == currentResolution.height)
                 {
                     resolutionDropdown.value = savedSettings.resolutionIndex = i;   
                 }
@@ -126,6 +126,26 @@ public class InGameOptionsManager : MonoBehaviour
             StaticDataManager.Ins.tutorialComplete = savedSettings.tutorialCoplete = false;
             SaveSettings();
         }
+    }
+    // OnEnable adds the listeners again, so they go when the panel is disabled.
+    private void OnDisable()
+    {
+        invertY.onValueChanged.RemoveAllListeners();
+        invertX.onValueChanged.RemoveAllListeners();
+        lookSensitivity.onValueChanged.RemoveAllListeners();
+        fullScreenToggle.onValueChanged.RemoveAllListeners();
+        resolutionDropdown.onValueChanged.RemoveAllListeners();
+        vSyncToggle.onValueChanged.RemoveAllListeners();
+        aaToggle.onValueChanged.RemoveAllListeners();
+        applyButton.onClick.RemoveAllListeners();
+        gammaSlider.onValueChanged.RemoveAllListeners();
+        soundVolumeSlider.onValueChanged.RemoveAllListeners();
+        resetGamma.onClick.RemoveAllListeners();
+        screenSpaceReflectionToggle.onValueChanged.RemoveAllListeners();
+        bloomToggle.onValueChanged.RemoveAllListeners();
+        cancel.onClick.RemoveAllListeners();
+        qualitySettings.onValueChanged.RemoveAllListeners();
+        shaderQuality.onValueChanged.RemoveAllListeners();
     }
     public void onXchange()
     {

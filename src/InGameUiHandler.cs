@@ -116,7 +116,7 @@ public class InGameUiHandler : MonoBehaviour {
             while (elapsedTime < 1f)
             {
                 elapsedTime += Time.deltaTime;
-                AudioListener.volume = Mathf.Lerp(0.0f, 1f, elapsedTime / 1f);
+                AudioListener.volume = Mathf.Lerp(0.0f, DataManager.Ins.curVol, elapsedTime / 1f);
                 yield return null;
             }
             

@@ -62,7 +62,7 @@ public class InteractController : MonoBehaviour
     }
     private IEnumerator TimerReset()
     {
-        oldobjectTrans = objectTrans;
+        Transform oldobjectTrans = objectTrans; // each terminal keeps its own, as two can wait at once
          objectTrans.gameObject.layer = 0;
         savedText.SetActive(true);
         yield return new WaitForSeconds(2);
@@ -635,7 +635,7 @@ public class InteractController : MonoBehaviour
     void Update()
     {
         RayCheck();
-        if (Input.GetMouseButtonDown(0) && InGameUiHandler.Ins.canCast || Input.GetKey(KeyCode.Joystick1Button0) && InGameUiHandler.Ins.canCast)
+        if (Input.GetMouseButtonDown(0) && InGameUiHandler.Ins.canCast || Input.GetKeyDown(KeyCode.Joystick1Button0) && InGameUiHandler.Ins.canCast)
         {
             mouseClick();
         }

@@ -153,7 +153,7 @@ public class InteractControllerTut : MonoBehaviour
     void Update()
     {
         RayCheck();
-        if (Input.GetMouseButtonDown(0) && InGameUiHandler.Ins.canCast || Input.GetKey(KeyCode.Joystick1Button0) && InGameUiHandler.Ins.canCast)
+        if (Input.GetMouseButtonDown(0) && InGameUiHandler.Ins.canCast || Input.GetKeyDown(KeyCode.Joystick1Button0) && InGameUiHandler.Ins.canCast)
         {
             mouseClick();
         }

@@ -374,9 +374,9 @@ public class MonsterChase : MonoBehaviour {
         }
         if (PlayerBehavior.Ins.inPuzzleRoom == false && DataManager.Ins.isHiding == true && canHideCheck == true)
         {
-            AudioManager.Ins.PlaySound(6, Random.Range(3, 5), 5, false);
             if (looking == false)
             {
+                AudioManager.Ins.PlaySound(6, Random.Range(3, 5), 5, false);
                 isWalking = false;
                 speed = 0;
                 gameObject.GetComponent<NavMeshAgent>().velocity = Vector3.zero;

@@ -49,6 +49,7 @@ public class OptionsManager : MonoBehaviour
         
         resolutions = Screen.resolutions;
 
+        resolutionDropdown.options.Clear();
         foreach (Resolution resolution in resolutions)
         {
             resolutionDropdown.options.Add(new Dropdown.OptionData(resolution.ToString()));
@@ -107,10 +108,9 @@ public class OptionsManager : MonoBehaviour
 
             currentRes = Screen.currentResolution;
             
-            for (int i = 0; i <= resolutionDropdown.options.Count; i++)
+            for (int i = 0; i < resolutions.Length; i++)
             {
-                resolutionDropdown.value = i;
-                if (resolutions[resolutionDropdown.value].width == currentRes.width && resolutions[resolutionDropdown.value].height == currentRes.height)
+                if (resolutions[i].width == currentRes.width && resolutions[i].height == currentRes.height)
                 {
                     savedSettings.resolutionIndex = resolutionDropdown.value = i;
                 }
@@ -122,6 +122,28 @@ public class OptionsManager : MonoBehaviour
             
             SaveSettings();
         }               
+    }
+
+    // OnEnable adds the listeners again, so they go when the menu is disabled.
+    void OnDisable()
+    {
+        invertY.onValueChanged.RemoveAllListeners();
+        invertX.onValueChanged.RemoveAllListeners();
+        lookSensitivity.onValueChanged.RemoveAllListeners();
+        fullScreenToggle.onValueChanged.RemoveAllListeners();
+        resolutionDropdown.onValueChanged.RemoveAllListeners();
+        vSyncToggle.onValueChanged.RemoveAllListeners();
+        aaToggle.onValueChanged.RemoveAllListeners();
+        applyButton.onClick.RemoveAllListeners();
+        gammaSlider.onValueChanged.RemoveAllListeners();
+        soundVolumeSlider.onValueChanged.RemoveAllListeners();
+        resetGamma.onClick.RemoveAllListeners();
+        screenSpaceReflectionToggle.onValueChanged.RemoveAllListeners();
+        bloomToggle.onValueChanged.RemoveAllListeners();
+        cancel.onClick.RemoveAllListeners();
+        qualitySettings.onValueChanged.RemoveAllListeners();
+        shaderQuality.onValueChanged.RemoveAllListeners();
+        tutorial.onClick.RemoveAllListeners();
     }
 
     public void onXchange()

@@ -165,8 +165,8 @@ public class PuzzleRoom2 : MonoBehaviour {
             dial.transform.DOLocalRotate(Vector3.right * 360f, 2f, RotateMode.LocalAxisAdd).SetEase(Ease.Linear)
                 .OnComplete(() => {
                     canLeave = true;
-                    LineCheck();
                     canRotate = true;
+                    LineCheck();
                 });
         }
         #endregion
@@ -178,8 +178,8 @@ public class PuzzleRoom2 : MonoBehaviour {
             dial.transform.DOLocalRotate(Vector3.left * 360f, 2f, RotateMode.LocalAxisAdd).SetEase(Ease.Linear)
                 .OnComplete(() => {
                     canLeave = true;
-                    LineCheck();
                     canRotate = true;
+                    LineCheck();
                 });
         }
         #endregion

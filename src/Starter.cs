@@ -42,7 +42,7 @@ public class Starter : MonoBehaviour
     void LoadStart()
     {
         InGameUiHandler.Ins.CamFade(false);
-        // Translate uses the door's local axes, so it shifts by its local y plus 2.5.
-        TutDoor.transform.Translate(new Vector3(0f, TutDoor.transform.localPosition.y + 2.5f, 0f));
+        // Raises the door by 2.5, where the new game's tween leaves it.
+        TutDoor.transform.Translate(new Vector3(0f, 2.5f, 0f));
     }
 }

@@ -166,7 +166,7 @@ public class TutorialManager : MonoBehaviour
     IEnumerator TutorialSkip()
     {
         cc.text = null;
-        CamSequencer.GetComponent<Animator>().StopPlayback();
+        CamSequencer.GetComponent<Animator>().Play("IDLE");
         DataManager.Ins.canNotBePaused = false;
         AudioManager.Ins.StopSound(1,0);
         Destroy(ship);
@@ -177,10 +177,11 @@ public class TutorialManager : MonoBehaviour
         BagDestroy();
         mainCam.transform.position = CamHelper.transform.position;
         mainCam.transform.rotation = CamHelper.transform.rotation;
-        mainCam.transform.parent = CamHelper.transform;
+        mainCam.transform.parent = Player.transform;
         UI.SetActive(true);
         Player.GetComponent<FirstPersonController>().enabled = true; 
         Player.GetComponent<FirstPersonController>().CanRotate = true;
+        Player.GetComponent<FirstPersonController>().m_MouseLook.Init(Player.transform, mainCam.transform);
         AudioManager.Ins.ChangeReverbZone(2);
         yield return new WaitForSeconds(1f);
         AudioManager.Ins.PlaySound(2, 1, 2);

@@ -451,11 +451,11 @@ public class TutorialPuzzleManager : MonoBehaviour
                 puzzleScreenMats[i].SetTexture("_EmissionMap",puzzleScreenTextures[3]);
         }
         elevatorTermScreen.SetTexture("_EmissionMap", elevatorTermTextures[1]);
-        foreach(int i in medPiece)
+        for (int i = 0; i < medPiece.Length; i++)
         {
             medPiece[i] = 0;
         }
-        foreach(int i2 in hardPiece)
+        for (int i2 = 0; i2 < hardPiece.Length; i2++)
         {
             hardPiece[i2] = 0;
         }

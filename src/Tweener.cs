@@ -45,12 +45,12 @@ public class Tweener : MonoBehaviour
 
     public void RotationOneWay(Transform incObj, Transform dest, float time)
     {
-        incObj.DOLookAt(new Vector3(dest.position.x, dest.position.y, dest.position.z), 2f, AxisConstraint.Y);
+        incObj.DOLookAt(new Vector3(dest.position.x, dest.position.y, dest.position.z), time, AxisConstraint.Y);
     }
 
     public void RotationMatch(Transform incObj, Transform dest, float time)
     {
-        incObj.DORotate(new Vector3(dest.position.x, dest.position.y, dest.position.z),time);
+        incObj.DORotate(dest.eulerAngles, time);
     }
     
     public void RotationRel(Transform incObj, Vector3 dest, float time, bool relative, int easeKey = 0)
@@ -80,6 +80,6 @@ public class Tweener : MonoBehaviour
                 easeType = Ease.OutBounce;
                 break;
         }
-        DOTween.To(() => incObj.transform.position, x => incObj.transform.position = x, new Vector3(dest.x,incObj.transform.position.y,dest.z), time).SetEase(easeType).SetRelative(relative);
+        DOTween.To(() => incObj.transform.position, x => incObj.transform.position = x, new Vector3(dest.x, relative ? 0f : incObj.transform.position.y, dest.z), time).SetEase(easeType).SetRelative(relative);
     }
 }

@@ -14,9 +14,10 @@ public class WorldAnimController : MonoBehaviour
 
     IEnumerator AnimActive()
     {
-        keyObject.gameObject.layer = 0;
+        Transform key = keyObject; // a later RunAnim replaces keyObject before this one's wait ends
+        key.gameObject.layer = 0;
         yield return new WaitForSeconds(waittime);
-        keyObject.gameObject.layer = 8;
+        key.gameObject.layer = 8;
     }
 
     public void RunAnim(Transform key, float _waittime)

@@ -134,7 +134,8 @@ public class keyBindUI : MonoBehaviour
 
     private IEnumerator WaitForKey()
     {
-        while (!Input.anyKey)
+        // OnGUI stores the key after coroutines have run in that frame, then clears waitingForKey.
+        while (waitingForKey)
 
             yield return null;
     }

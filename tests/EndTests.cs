@@ -54,7 +54,7 @@ public class EndTests : Play
         Assert.DoesNotContain("Testing successful", wrong);
         Assert.Equal(1.5f, Obj("EndDoor").transform.position.y, 2);
 
-        Assert.Contains("[text] CC: Testing successful.", Press("A1/Right", "A1/Right") + Do("wait 3"));
+        Assert.Contains("[text] CC: Testing successful.", Do("click ButtonsA1/Right", "wait 0.6", "click ButtonsA1/Right", "wait 5"));
         Assert.Equal(4.315f, Obj("EndDoor").transform.position.y, 2);
         Assert.True(DataManager.Ins.endPuzzleSolved);
         Assert.DoesNotContain("[sound]", Press("A1/Right"));

@@ -19,13 +19,14 @@ public class MainLevelTests : MainPlay
     [Fact]
     public void EntryDoorOpensAfterThreeSecondsOnANewGameAndAtOnceOnALoadedOne()
     {
-        NewGame();
+        NewGame("button Options", "slide Volume 0.4", "button Apply");
         Assert.DoesNotContain("Audio10: generic[9]", Do("wait 2"));
         Assert.Contains("[sound] Audio10: generic[9]", Do("wait 1.1"));
-        Do("wait 2");
-        Assert.Equal(2.5f, Obj("TutDoor").transform.position.y, 2);
+        Do("wait 3.5");
+        Assert.Equal(3.75f, Obj("TutDoor").transform.position.y, 2);
+        Assert.Equal(0.4f, AudioListener.volume, 2);
         Assert.DoesNotContain("generic[9]", SaveAndLoad());
-        Assert.Equal(2.5f, Obj("TutDoor").transform.position.y, 2);
+        Assert.Equal(3.75f, Obj("TutDoor").transform.position.y, 2);
     }
 
     [Fact]
@@ -39,6 +40,9 @@ public class MainLevelTests : MainPlay
         Assert.DoesNotContain("[anim] DoorButton1", Do("click DoorButton1"));
         Assert.Contains("DoorButton1: trigger Step", Do("wait 0.6", "click DoorButton1"));
         Assert.DoesNotContain("[sound]", Do("wait 0.6", "walk PlayerStart", "click DoorButton2"));
+        // the pad's button held down acts once, as a click does
+        string held = Do("walk DoorPuzzleSpot", "click DoorButton3", "wait 0.6", "hold Joystick1Button0", "wait 1.6", "release Joystick1Button0");
+        Assert.Equal(2, Regex.Matches(held, "DoorButton3: trigger Step").Count);
     }
 
     [Fact]
@@ -95,7 +99,8 @@ public class MainLevelTests : MainPlay
                 string o = Do(dir == 1 ? "click ButtonRight" : "click ButtonLeft", "wait 2.2");
                 if (o.Contains("no click")) { known[step] = 3 - dir; right = false; }
             }
-            all += right ? Do("wait 2.5") : Do("wait 2.5", "click Reset", "wait 3.5");
+            // a turn of the dial while the ring turns is refused
+            all += right ? Do("click ButtonRight", "wait 2.5") : Do("wait 2.5", "click Reset", "wait 3.5");
             if (right) known.Clear();
         }
         Assert.Contains("[log] complete", all);
@@ -280,6 +285,8 @@ public class MainLevelTests : MainPlay
         Assert.Contains("\"xval\": true", File.ReadAllText(Path.Combine(DataPath, "GameSettings.json")));
         Do("button OptionsButton", "toggle InvertX off", "button CancelOptions");
         Assert.Equal(-4f, look.XSensitivity);
+        Do("button OptionsButton");
+        Assert.Equal(Screen.resolutions.Length, Get<UnityEngine.UI.Dropdown>("Resolution").options.Count);
     }
 
     [Fact]
@@ -305,7 +312,8 @@ public class MainLevelTests : MainPlay
         Do("anim MonsterModel ChangeMat");
         Assert.Contains("material normal", Show("MonsterMesh"));
         Assert.Contains("[text] WallTerminalText: naw we good", Do("wait 4"));
-        Assert.Contains("[anim] Locker: trigger Step", At("LockerSpot", "LockerDoor"));
+        Assert.Contains("[anim] Locker: trigger Step", At("LockerSpot", "LockerDoor") + At("DoorPuzzleSpot", "DoorButton0") + Do("wait 2"));
+        Assert.Equal(8, Layer("LockerDoor"));
         Assert.False(Get<Collider>("LockerDoor").enabled);
         Assert.Contains("[log] Root Element: WorldCanvas \n GrandChild Element: WorldLabel", At("WorldUISpot", "WorldLabel"));
         Assert.DoesNotContain("Root Element", At("LockerSpot", "LockerDoor"));

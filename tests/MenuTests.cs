@@ -84,7 +84,8 @@ public class MenuTests : Play
     [Fact]
     public void OptionsWriteDefaultsThenApplySavesAndCancelReloads()
     {
-        Title();
+        // the first run finds the screen's resolution without switching through the others
+        Assert.DoesNotContain("[screen] 1600x900", Do("press Escape", "wait 0.1"));
         string settings = Path.Combine(DataPath, "GameSettings.json");
         SavedSettings saved = JsonUtility.FromJson<SavedSettings>(File.ReadAllText(settings));
         Assert.True(saved.hasRun && saved.bloom && saved.vSync && !saved.tutorialCoplete);
@@ -120,9 +121,9 @@ public class MenuTests : Play
         Do("button Options", "press C");
         Assert.Equal(KeyCode.LeftControl, KeyBinding.KB.Crouch);
         Assert.Equal("...", Do("button Bind-crouch").Split(": ")[^1]);
-        Assert.Contains("[text] Key-crouch: C", Do("press C"));
+        Assert.Contains("[text] Key-crouch: C", Do("press C", "wait 0.1"));
         Assert.Equal(KeyCode.C, KeyBinding.KB.Crouch);
-        Do("button Bind-flashlightKey", "press LeftShift");
+        Do("button Bind-flashlightKey", "press LeftShift", "wait 0.1");
         Assert.Equal(KeyCode.LeftShift, KeyBinding.KB.Flashlight);
         Host.Start();
         Assert.Equal(KeyCode.C, KeyBinding.KB.Crouch);

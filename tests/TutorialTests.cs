@@ -60,6 +60,7 @@ public class TutorialTests : Play
         Assert.DoesNotContain("TakeOff", skip);
         Assert.Null(Obj("TransportShip"));
         Assert.True(Get<FirstPersonController>("Player").CanMove);
+        Assert.Equal("Player", Obj("Main Camera").transform.parent.name);
         Assert.True(Get<UnityEngine.UI.Image>("MovementHint").color.a > 0);
     }
 
@@ -126,7 +127,7 @@ public class TutorialTests : Play
     [Fact]
     public void CrouchKeyCrouchesOnceAllowedAndThePodStandsThePlayerUp()
     {
-        Do("press Escape", "wait 1.5", "button Options", "button Bind-crouch", "press C", "button Apply", "button NewGame", "wait 1.5");
+        Do("press Escape", "wait 1.5", "button Options", "button Bind-crouch", "press C", "wait 0.1", "button Apply", "button NewGame", "wait 1.5");
         Do("press Space", "press C");
         Assert.False(DataManager.Ins.playerCrouch);
         Do("wait 8", "press C");

@@ -116,7 +116,8 @@ public static partial class Scenes
         HideSpots();
         SmallParts(player);
 
-        GameObject tutDoor = Build.Obj("TutDoor", null, 0, 0, -3);
+        // The tutorial door, 2.5 m high, has its pivot at its middle.
+        GameObject tutDoor = Build.Obj("TutDoor", null, 0, 1.25f, -3);
         Build.Add<Starter>("Starter").TutDoor = tutDoor;
         SaveGame save = Build.Add<SaveGame>("SaveLoad");
         save.player = player;
@@ -229,7 +230,7 @@ public static partial class Scenes
         ui.menuButton = Build.Button("Menu", pause.transform, ui.ToMainMenu);
 
         Transform o = options.transform;
-        InGameOptionsManager om = hud.AddComponent<InGameOptionsManager>();
+        InGameOptionsManager om = options.AddComponent<InGameOptionsManager>();
         OptionsControls(om, o, cam);
         return ui;
     }

@@ -71,7 +71,6 @@ namespace UnityEngine
         public void SetTrigger(string n) { triggers.Add(n); Show("trigger " + n); }
         public void ResetTrigger(string n) { triggers.Remove(n); }
         public void SetInteger(string n, int v) { parameters[n] = v; Show(n + " = " + v); }
-        public void StopPlayback() { Show("stop playback"); }
         public string Describe()
         {
             return state + (parameters.Count > 0 ? " " + string.Join(" ", parameters.Select(p => p.Key + "=" + p.Value)) : "")

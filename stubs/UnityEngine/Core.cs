@@ -132,6 +132,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         internal bool enabledFlag = true;
+        internal bool waking;
         public bool enabled
         {
             get { return enabledFlag; }
@@ -142,7 +143,8 @@ namespace UnityEngine
                 Engine.EnabledChanged(this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && !destroyed && owner.activeInHierarchy; } }
+        /// <summary>False during Awake, as in Unity: it turns true when OnEnable is due.</summary>
+        public bool isActiveAndEnabled { get { return enabledFlag && !waking && !destroyed && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -136,7 +136,9 @@ namespace UnityEngine
             if (c.destroyed || c.awoken) return;
             c.awoken = true;
             if (!(c is MonoBehaviour mb)) return;
+            mb.waking = true;
             Call(mb, "Awake");
+            mb.waking = false;
             if (mb.enabledFlag && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
         }
 
@@ -253,7 +255,6 @@ namespace UnityEngine
         public static void Step(float dt = 1f / 60f)
         {
             Time.BeginFrame(dt);
-            DeliverKeyEvents();
             Broadcast("Start", mb => mb.started = true);
 
             fixedAccumulator += Time.deltaTime;
@@ -273,6 +274,7 @@ namespace UnityEngine
             RunInvokes();
             Frame?.Invoke();
             Broadcast("LateUpdate", mb => mb.started);
+            DeliverKeyEvents();
             Event.current = new Event { type = EventType.Repaint, shift = Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift) };
             Broadcast("OnGUI");
             FlushDestroy();

@@ -97,6 +97,7 @@ namespace UnityEngine
         {
             currentResolution = new Resolution { width = w, height = h, refreshRate = 60 };
             fullScreen = full;
+            Engine.Print("[screen] " + w + "x" + h);
         }
     }
 

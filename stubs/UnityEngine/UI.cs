@@ -15,6 +15,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (UnityAction c in calls.ToList()) c(); }
     }
 
@@ -22,6 +23,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> c in calls.ToList()) c(arg); }
     }
 }
