@@ -89,8 +89,7 @@ public static class Host
         catch (Exception e)
         {
             // What the game throws from a UI control's listener is logged, as Unity's event system does.
-            Engine.Errors.Add(e);
-            Engine.Print("[error] " + e.GetType().Name + ": " + e.Message);
+            Engine.Fail(e);
         }
         return !Engine.QuitRequested;
     }

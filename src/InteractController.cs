@@ -62,12 +62,13 @@ public class InteractController : MonoBehaviour
     }
     private IEnumerator TimerReset()
     {
-        Transform oldobjectTrans = objectTrans; // each terminal keeps its own, as two can wait at once
+        oldobjectTrans = objectTrans;
+        Transform station = objectTrans; // two terminals can wait at once: each restores its own
          objectTrans.gameObject.layer = 0;
         savedText.SetActive(true);
         yield return new WaitForSeconds(2);
         scanMat.SetTexture("_EmissionMap", waitForScan);
-        oldobjectTrans.gameObject.layer = 8;
+        station.gameObject.layer = 8;
         oldobjectTrans = null;
         savedText.SetActive(false);
     }

@@ -217,7 +217,8 @@ namespace UnityEngine
             }
         }
 
-        static void Fail(Exception e)
+        /// <summary>Logs an exception of game code and goes on, as Unity does.</summary>
+        public static void Fail(Exception e)
         {
             Errors.Add(e);
             Print("[error] " + e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim());
