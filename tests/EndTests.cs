@@ -1,4 +1,4 @@
-// Jobs 43, 44, 45, 41 and 4 for scene 4: the end puzzle, the end sequence, the credits it leads to,
+// Scene 4: the end puzzle, the end sequence, the credits it leads to,
 // the ambient event sound, and a save made in the end loaded from the title.
 using System.IO;
 using System.Linq;

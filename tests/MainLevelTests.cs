@@ -1,4 +1,4 @@
-// Jobs 4, 16, 17, 19, 20, 22, 25-29, 31, 32, 37-42, 46: the main level, played from a new game
+// The main level, played from a new game
 // (the tutorial marked done) or from a save, with the commands a player types.
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 1 to 10: the logo, the title and its menus, the loaders, the managers.
+// The logo, the title and its menus, the loaders, the managers.
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;

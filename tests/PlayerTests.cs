@@ -1,4 +1,4 @@
-// Jobs 18, 27, 33-36 and 4 for the player: the bio-link timer, the flashlight, the elevator,
+// The player: the bio-link timer, the flashlight, the elevator,
 // hiding, the monster and its proximity alarm, and the player's state after a load.
 using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;

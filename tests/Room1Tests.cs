@@ -1,5 +1,5 @@
-// Job 21 (room 1, Shurin): the sliding blocks solved by clicks, read off the wall as a player reads
-// it, and left by a chosen exit door; a block that cannot move stays. Job 4 for room 1: a save after
+// Room 1 (Shurin): the sliding blocks solved by clicks, read off the wall as a player reads
+// it, and left by a chosen exit door; a block that cannot move stays. A save after
 // solving keeps the room solved and its exit open.
 using System.Collections.Generic;
 using UnityEngine;

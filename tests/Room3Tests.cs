@@ -1,4 +1,4 @@
-// Jobs 23 and 4 for room 3 (Wilrem): the core's pieces slid and turned by their movers, the core turned by
+// Room 3 (Wilrem): the core's pieces slid and turned by their movers, the core turned by
 // RotateWhole until every piece sits in its taker; a save after solving keeps the room solved.
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Room 4 (Ark), job 24 and its part of job 4: the room chosen through the door puzzle, its five
+// Room 4 (Ark): the room chosen through the door puzzle, its five
 // wheels turned by clicks (defaults: steps 6, start 2 4 1 5 3, solution 0 0 0 0 0, so wheels 1-5
 // need 4 2 5 1 3 turns), an exit door chosen, and a save of the solved room loaded back.
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 11 to 15 and 3 through the tutorial: the intro, the bio-link pod, the puzzles, crouching, the
+// The tutorial: the intro, the bio-link pod, the puzzles, crouching, the
 // elevator ride and the skip button, played as the example builds scene 2.
 using System.IO;
 using System.Linq;

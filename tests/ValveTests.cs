@@ -1,4 +1,4 @@
-// Jobs 30 and 4 for the pressure valves: the handle boxes and switches at ValveSpot, played from a
+// The pressure valves: the handle boxes and switches at ValveSpot, played from a
 // new game (the tutorial marked done), saved at the uplink terminal and loaded from the title.
 using System.IO;
 using System.Linq;

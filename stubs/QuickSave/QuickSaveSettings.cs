@@ -1,4 +1,4 @@
-// Part of the QuickSave stand-in (moved here from src/ beside the rest of it).
+// Part of the QuickSave stand-in.
 /*
  * Holds QuickSave options; a new instance starts with SecurityMode.None and Password left null.
  */
