@@ -80,24 +80,24 @@ public class DoorControllerPuzzle : MonoBehaviour
         switch (buttonNum)
         {
             case 1:
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON2, (int)SOURCE_NUM._2, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON2, (int)SOURCE_NUM.EVENT_CLIPS, false);
                 break;
             case 2:
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._2, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.EVENT_CLIPS, false);
                 break;
             case 3:
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM._2, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM.EVENT_CLIPS, false);
                 break;
             case 4:
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON5, (int)SOURCE_NUM._2, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON5, (int)SOURCE_NUM.EVENT_CLIPS, false);
                 break;
             case 5:
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON6, (int)SOURCE_NUM._2, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON6, (int)SOURCE_NUM.EVENT_CLIPS, false);
                 break;
         }
         yield return new WaitForSeconds(1f);
         ChangeColor(buttonNum, ledOff);
-        AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT04, (int)EVENT04_SOUND.CLICK, (int)SOURCE_NUM._0, false);
+        AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)EVENT04_SOUND.CLICK, (int)SOURCE_NUM.GENERIC, false);
 
     }
 
@@ -197,7 +197,7 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Turn on Key 1 light; allow access to Key 2
         if (currentbutton.name == "DoorButton0")
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON1, (int)SOURCE_NUM._2, false);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON1, (int)SOURCE_NUM.EVENT_CLIPS, false);
             ChangeColor(0, ledOn);
             currentbutton.GetComponent<Collider>().enabled = false;
             ledKey = 1;
@@ -205,7 +205,7 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Turn on Key 2 light; allow access to Key 3
         if (currentbutton.name == "DoorButton1" && ledKey == 1 && !DataManager.Ins.MainDoorPuzzleComplete)
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON2, (int)SOURCE_NUM._2, false);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON2, (int)SOURCE_NUM.EVENT_CLIPS, false);
             ChangeColor(1, ledOn);
             currentbutton.GetComponent<Collider>().enabled = false;
             ledKey = 2;
@@ -213,7 +213,7 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Turn on Key 3 light; allow access to Key 4
         if (currentbutton.name == "DoorButton2" && ledKey == 2 && !DataManager.Ins.MainDoorPuzzleComplete)
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._2, false);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.EVENT_CLIPS, false);
             ChangeColor(2, ledOn);
             currentbutton.GetComponent<Collider>().enabled = false;
             ledKey = 3;
@@ -221,7 +221,7 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Turn on Key 4 light; allow access to Key 5
         if (currentbutton.name == "DoorButton3" && ledKey == 3 && !DataManager.Ins.MainDoorPuzzleComplete)
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM._2, false);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM.EVENT_CLIPS, false);
             ChangeColor(3, ledOn);
             currentbutton.GetComponent<Collider>().enabled = false;
             ledKey = 4;
@@ -229,7 +229,7 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Turn on Key 5 light; allow access to Key 6 / the Master key
         if (currentbutton.name == "DoorButton4" && ledKey == 4 && !DataManager.Ins.MainDoorPuzzleComplete)
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON5, (int)SOURCE_NUM._2, false);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON5, (int)SOURCE_NUM.EVENT_CLIPS, false);
             ChangeColor(4, ledOn);
             currentbutton.GetComponent<Collider>().enabled = false;
             ledKey = 5;
@@ -245,7 +245,7 @@ public class DoorControllerPuzzle : MonoBehaviour
             ChangeDoorButtonColor(1, puzzleOn);
             ChangeDoorButtonColor(2, puzzleOn);
             ChangeDoorButtonColor(3, puzzleOn);
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.PUZZLE_SOLVED_COMPLETE, (int)SOURCE_NUM._1, false);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.PUZZLE_SOLVED_COMPLETE, (int)SOURCE_NUM.PUZZLE_ROOMS, false);
             // Doors open
             ObjectHolder.Ins.OpenDoors();
 
@@ -260,8 +260,8 @@ public class DoorControllerPuzzle : MonoBehaviour
                 PlayerBehavior.Ins.monster.transform.position = PlayerBehavior.Ins.monsterSpawns[Random.Range(0, 3)].transform.position;
                 DataManager.Ins.monsterOut = true;
                 PlayerBehavior.Ins.monster.SetActive(true);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BGM, (int)BGM_SOUND.MONSTER_ON, (int)SOURCE_NUM._0, true);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT04, (int)EVENT04_SOUND.HIDE_TIP, (int)SOURCE_NUM._0, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BGM, (int)BGM_SOUND.MONSTER_ON, (int)SOURCE_NUM.GENERIC, true);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)EVENT04_SOUND.HIDE_TIP, (int)SOURCE_NUM.GENERIC, false);
                 if (!StaticDataManager.Ins.runNotip)
                 {
                     InGameUiHandler.Ins.StartCoroutine("RunTip");
@@ -364,8 +364,8 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Room1 Door Puzzle; can't use puzzle room before master door is solved
         if (PuzzleDoorButton.name == "PuzzleDoor0" && DataManager.Ins.MainDoorPuzzleComplete == true && PuzzleRoom1Door1 == false && PuzzleRoom1Door2 == false && DoorLock == false && DataManager.Ins.PuzzleRoom1Complete == false)
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.DOORBUTTON_3DSOUND, (int)SOURCE_NUM._0, false);
-            Tweener.Ins.OneWay(PuzzleDoorButton, new Vector3(0f, -0.45f, -0.51f), 0.5f, (int)EasingType.SMOOTHSTARTER, true);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.DOORBUTTON_3DSOUND, (int)SOURCE_NUM.GENERIC, false);
+            Tweener.Ins.OneWay(PuzzleDoorButton, new Vector3(0f, -0.45f, -0.51f), 0.5f, (int)EasingType.OUT_BOUNCE, true);
             PuzzleDoorButton.gameObject.layer = 0;
             MasterController.Ins.Puzzle1SpinUp.SetActive(true);
             puzzleRoom1_Door1.GetComponent<Animator>().Play("Open");
@@ -380,8 +380,8 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Room2 Door Puzzle
         if (PuzzleDoorButton.name == "PuzzleDoor1" && DataManager.Ins.MainDoorPuzzleComplete == true && PuzzleRoom2Door1 == false && PuzzleRoom2Door2 == false && DoorLock == false && DataManager.Ins.PuzzleRoom2Complete == false)
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.DOORBUTTON_3DSOUND, (int)SOURCE_NUM._0, false);
-            Tweener.Ins.OneWay(PuzzleDoorButton, new Vector3(0f, -0.45f, -0.51f), 0.5f, (int)EasingType.SMOOTHSTARTER, true);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.DOORBUTTON_3DSOUND, (int)SOURCE_NUM.GENERIC, false);
+            Tweener.Ins.OneWay(PuzzleDoorButton, new Vector3(0f, -0.45f, -0.51f), 0.5f, (int)EasingType.OUT_BOUNCE, true);
             PuzzleDoorButton.gameObject.layer = 0;
             MasterController.Ins.Puzzle2SpinUp.SetActive(true);
             puzzleRoom2_Door1.GetComponent<Animator>().Play("Open");
@@ -396,8 +396,8 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Room3 Door Puzzle
         if (PuzzleDoorButton.name == "PuzzleDoor2" && DataManager.Ins.MainDoorPuzzleComplete == true && PuzzleRoom3Door1 == false && PuzzleRoom3Door2 == false && DoorLock == false && DataManager.Ins.PuzzleRoom3Complete == false)
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.DOORBUTTON_3DSOUND, (int)SOURCE_NUM._0, false);
-            Tweener.Ins.OneWay(PuzzleDoorButton, new Vector3(0f, -0.45f, -0.51f), 0.5f, (int)EasingType.SMOOTHSTARTER, true);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.DOORBUTTON_3DSOUND, (int)SOURCE_NUM.GENERIC, false);
+            Tweener.Ins.OneWay(PuzzleDoorButton, new Vector3(0f, -0.45f, -0.51f), 0.5f, (int)EasingType.OUT_BOUNCE, true);
             PuzzleDoorButton.gameObject.layer = 0;
             MasterController.Ins.Puzzle3SpinUp.SetActive(true);
             puzzleRoom3_Door1.GetComponent<Animator>().Play("Open");
@@ -412,8 +412,8 @@ public class DoorControllerPuzzle : MonoBehaviour
         // Room4 Door Puzzle
         if (PuzzleDoorButton.name == "PuzzleDoor3" && DataManager.Ins.MainDoorPuzzleComplete == true && PuzzleRoom4Door1 == false && PuzzleRoom4Door2 == false && DoorLock == false && DataManager.Ins.PuzzleRoom4Complete == false)
         {
-            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.DOORBUTTON_3DSOUND, (int)SOURCE_NUM._0, false);
-            Tweener.Ins.OneWay(PuzzleDoorButton, new Vector3(0f, -0.45f, -0.51f), 0.5f, (int)EasingType.SMOOTHSTARTER, true);
+            AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.DOORBUTTON_3DSOUND, (int)SOURCE_NUM.GENERIC, false);
+            Tweener.Ins.OneWay(PuzzleDoorButton, new Vector3(0f, -0.45f, -0.51f), 0.5f, (int)EasingType.OUT_BOUNCE, true);
             PuzzleDoorButton.gameObject.layer = 0;
             MasterController.Ins.Puzzle4SpinUp.SetActive(true);
             puzzleRoom4_Door1.GetComponent<Animator>().Play("Open");
@@ -433,22 +433,22 @@ public class DoorControllerPuzzle : MonoBehaviour
             case 1:
                 puzzleRoom1_Door1.GetComponent<Animator>().Play("Close");
                 puzzleRoom1_Door2.GetComponent<Animator>().Play("Close");
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM.PA, false);
                 break;
             case 2:
                 puzzleRoom2_Door1.GetComponent<Animator>().Play("Close");
                 puzzleRoom2_Door2.GetComponent<Animator>().Play("Close");
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM.PA, false);
                 break;
             case 3:
                 puzzleRoom3_Door1.GetComponent<Animator>().Play("Close");
                 puzzleRoom3_Door2.GetComponent<Animator>().Play("Close");
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM.PA, false);
                 break;
             case 4:
                 puzzleRoom4_Door1.GetComponent<Animator>().Play("Close");
                 puzzleRoom4_Door2.GetComponent<Animator>().Play("Close");
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON4, (int)SOURCE_NUM.PA, false);
                 break;
 
         }
@@ -460,22 +460,22 @@ public class DoorControllerPuzzle : MonoBehaviour
             case 1:
                 puzzleRoom1_Door1.GetComponent<Animator>().Play("Open");
                 puzzleRoom1_Door2.GetComponent<Animator>().Play("Open");
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.OPENDOOR_E, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.OPENDOOR_E, (int)SOURCE_NUM.PA, false);
                 break;
             case 2:
                 puzzleRoom2_Door1.GetComponent<Animator>().Play("Open");
                 puzzleRoom2_Door2.GetComponent<Animator>().Play("Open");
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.OPENDOOR_E, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.OPENDOOR_E, (int)SOURCE_NUM.PA, false);
                 break;
             case 3:
                 puzzleRoom3_Door1.GetComponent<Animator>().Play("Open");
                 puzzleRoom3_Door2.GetComponent<Animator>().Play("Open");
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.OPENDOOR_E, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.OPENDOOR_E, (int)SOURCE_NUM.PA, false);
                 break;
             case 4:
                 puzzleRoom4_Door1.GetComponent<Animator>().Play("Open");
                 puzzleRoom4_Door2.GetComponent<Animator>().Play("Open");
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.OPENDOOR_E, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.EVENT08, (int)EVENT08_SOUND.OPENDOOR_E, (int)SOURCE_NUM.PA, false);
                 break;
 
         }
@@ -528,42 +528,42 @@ public class DoorControllerPuzzle : MonoBehaviour
             case 1:
                 puzzleRoom1_Door1.GetComponent<Animator>().Play("Open");
                 ChangeDoorButtonColor(0, puzzleComplete);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.PA, false);
                 break;
                 case 2:
                 puzzleRoom1_Door2.GetComponent<Animator>().Play("Open");
                 ChangeDoorButtonColor(0, puzzleComplete);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.PA, false);
                 break;
             case 3:
                 puzzleRoom2_Door1.GetComponent<Animator>().Play("Open");
                 ChangeDoorButtonColor(1, puzzleComplete);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.PA, false);
                 break;
             case 4:
                 puzzleRoom2_Door2.GetComponent<Animator>().Play("Open");
                 ChangeDoorButtonColor(1, puzzleComplete);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.PA, false);
                 break;
             case 5:
                 puzzleRoom3_Door1.GetComponent<Animator>().Play("Open");
                 ChangeDoorButtonColor(2, puzzleComplete);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.PA, false);
                 break;
             case 6:
                 puzzleRoom3_Door2.GetComponent<Animator>().Play("Open");
                 ChangeDoorButtonColor(2, puzzleComplete);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.PA, false);
                 break;
             case 7:
                 puzzleRoom4_Door1.GetComponent<Animator>().Play("Open");
                 ChangeDoorButtonColor(3, puzzleComplete);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.PA, false);
                 break;
             case 8:
                 puzzleRoom4_Door2.GetComponent<Animator>().Play("Open");
                 ChangeDoorButtonColor(3, puzzleComplete);
-                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM._6, false);
+                AudioManager.Ins.PlaySound((int)SOUND_TYPE.BUTTON, (int)BUTTON_SOUND.BUTTON3, (int)SOURCE_NUM.PA, false);
                 break;
         }
     }

@@ -8,7 +8,6 @@
 public enum SOUND_TYPE
 {
     BUTTON = 4,
-    EVENT04 = 4,
     EVENT08 = 8,
     BGM = 5
 }
@@ -26,10 +25,10 @@ public enum BUTTON_SOUND
 
 public enum SOURCE_NUM
 {
-    _0 = 0,
-    _1 = 1,
-    _2 = 2,
-    _6 = 6
+    GENERIC = 0,
+    PUZZLE_ROOMS = 1,
+    EVENT_CLIPS = 2,
+    PA = 6
 }
 
 public enum EVENT04_SOUND
@@ -54,7 +53,7 @@ public enum BGM_SOUND
 /// </summary>
 public enum EasingType
 {
-    SMOOTHSTARTER = 1
+    OUT_BOUNCE = 1
 }
 
 /// <summary>
