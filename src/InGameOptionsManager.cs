@@ -102,7 +102,7 @@ public class InGameOptionsManager : MonoBehaviour
             returnPlayer = savedSettings.hasRun = true;
             fullScreenToggle.isOn = savedSettings.fullScreen=true;
             Screen.fullScreen = true;
-            bloomToggle.isOn = bloomToggle.isOn = profileGame.bloom.enabled = savedSettings.bloom = true;
+            bloomToggle.isOn = profileGame.bloom.enabled = savedSettings.bloom = true;
             screenSpaceReflectionToggle.isOn = savedSettings.reflection = true;
             qualitySettings.value = savedSettings.qualitySettings = 3;
             soundVolumeSlider.value = DataManager.Ins.curVol = AudioListener.volume = savedSettings.volumeSetting = 1f;
@@ -179,22 +179,22 @@ public class InGameOptionsManager : MonoBehaviour
 
     public void OnQualityChange()
     {
-        int num = savedSettings.qualitySettings = qualitySettings.value;
-        QualitySettings.SetQualityLevel(num);
+        int qualityIndex = savedSettings.qualitySettings = qualitySettings.value;
+        QualitySettings.SetQualityLevel(qualityIndex);
         OnVsyncToggle();
     }
     public void OnShaderChange()
     {
-        int num = savedSettings.shaderSettings = shaderQuality.value;
-        if (num == 0)
+        int shaderIndex = savedSettings.shaderSettings = shaderQuality.value;
+        if (shaderIndex == 0)
         {
             Graphics.activeTier = GraphicsTier.Tier1;
         }
-        if (num == 1)
+        if (shaderIndex == 1)
         {
             Graphics.activeTier = GraphicsTier.Tier2;
         }
-        if (num == 2)
+        if (shaderIndex == 2)
         {
             Graphics.activeTier = GraphicsTier.Tier3;
         }

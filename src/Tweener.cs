@@ -45,7 +45,7 @@ public class Tweener : MonoBehaviour
 
     public void RotationOneWay(Transform incObj, Transform dest, float time)
     {
-        incObj.DOLookAt(new Vector3(dest.position.x, dest.position.y, dest.position.z), time, AxisConstraint.Y);
+        incObj.DOLookAt(dest.position, time, AxisConstraint.Y);
     }
 
     public void RotationMatch(Transform incObj, Transform dest, float time)
