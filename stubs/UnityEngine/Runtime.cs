@@ -168,7 +168,6 @@ namespace UnityEngine
 
         public static string inputString { get { return typed; } }
         public static Vector3 mousePosition { get; set; }
-        public static bool anyKey { get { return held.Count > 0 || tapped.Count > 0; } }
 
         public static bool GetKey(KeyCode k) { return held.Contains(k) || tapped.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
